@@ -1,0 +1,37 @@
+using System;
+using System.Reflection;
+using DotBBS.Common;
+
+namespace DotBBS.Data.Factory
+{
+    public class DBFactory
+    {
+
+        public static IDBHelp Create()
+        {
+            if (!CacheUtil.IsExist("DotBBS_dbInstance"))
+            {
+                string dllName = "DotBBS.Data";
+                string className = "";
+                string dbType = DotConfig.GetAppSettingsValue("DBType");
+                switch (dbType.Trim())
+                {
+                    case "1":
+                        className = "Factory.AccHelp";
+                        break;
+                    case "2":
+                        className = "Factory.SqlHelp";
+                        break;
+                    default:
+                        className = "Factory.AccHelp";
+                        break;
+                }
+                //实例化具体的数据访问类
+                string typeValue = dllName + "." + className;
+                object objDal = Assembly.Load(dllName).CreateInstance(typeValue);
+                CacheUtil.Insert("DotBBS_dbInstance", objDal, 864000d);
+            }
+            return (IDBHelp)CacheUtil.Read("DotBBS_dbInstance");
+        }
+    }
+}

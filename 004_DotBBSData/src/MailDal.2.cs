@@ -1,0 +1,205 @@
+using System;
+using System.Data;
+using DotBBS.Data.Factory;
+using DotBBS.Common;
+using DotBBS.Model;
+
+namespace DotBBS.Data
+{
+	/// <summary>
+	/// 数据访问类:Mail
+	/// </summary>
+	public class MailDal
+	{
+		private IDBHelp db = DBHelp.Create();
+
+		public MailDal()
+		{}
+		#region  BasicMethod
+
+		/// <summary>
+		/// 是否存在该记录
+		/// </summary>
+		public bool Exists(string where)
+		{
+			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
+			strSql.Append("select count(1) from DotMail where 1=1 "+where);
+			return db.IsExists(strSql.ToString());
+		}
+
+
+		/// <summary>
+		/// 增加一条数据
+		/// </summary>
+		public void Add(DotBBS.Model.Mail model)
+		{
+			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
+			strSql.Append("insert into DotMail(");
+			strSql.Append("ToUser,FromUser,Title,Content,AddTime,IsRead,IsDelete");
+			strSql.Append(")");
+			strSql.Append(" values (");
+			strSql.Append("'"+model.ToUser+"',");
+			strSql.Append("'"+model.FromUser+"',");
+			strSql.Append("'"+model.Title+"',");
+			strSql.Append("'"+model.Content+"',");
+			strSql.Append("'"+model.AddTime+"',");
+			strSql.Append(""+model.IsRead+",");
+			strSql.Append(""+model.IsDelete+"");
+			strSql.Append(")");
+
+			db.ExecuteNonQuery(strSql.ToString());
+		}
+		/// <summary>
+		/// 更新一条数据
+		/// </summary>
+		public void Update(DotBBS.Model.Mail model,string where)
+		{
+			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
+			strSql.Append("update DotMail set ");
+			strSql.Append("ToUser='"+model.ToUser+"',");
+			strSql.Append("FromUser='"+model.FromUser+"',");
+			strSql.Append("Title='"+model.Title+"',");
+			strSql.Append("Content='"+model.Content+"',");
+			strSql.Append("IsRead=" + model.IsRead+",");
+			strSql.Append("IsDelete=" + model.IsDelete+"");
+			strSql.Append(" where 1=1 "+where);
+			db.ExecuteNonQuery(strSql.ToString());
+		}
+		public void Update(string fieldValues, string where)
+		{
+			string parameter = "";
+			if (fieldValues != "")
+			{
+				if (fieldValues.Substring(fieldValues.Length - 1) != "#")
+				{
+					fieldValues = fieldValues + "#";
+				}
+				string[] parameters = fieldValues.Split('#');
+
+				for (int i = 0; i < parameters.Length; i++)
+				{
+					if (parameters[i] != "")
+					{
+						parameter = parameter + parameters[i].Split('|')[0] + "=" + parameters[i].Split('|')[1] + ",";
+					}
+				}
+			}
+			if (parameter != "")
+			{
+				parameter = parameter.Substring(0, parameter.Length - 1);
+			}
+			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
+			strSql.Append("update [DotMail] set ");
+			strSql.Append(parameter);
+			strSql.Append(" where 1>0 "+where);
+			db.ExecuteNonQuery(strSql.ToString());
+		}
+
+		/// <summary>
+		/// 删除一条数据
+		/// </summary>
+		public void Delete(string where)
+		{            
+			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
+			strSql.Append("delete from DotMail ");
+			strSql.Append(" where 1=1 "+where);
+			db.ExecuteNonQuery(strSql.ToString());
+		}
+
+
+		/// <summary>
+		/// 得到一个对象实体
+		/// </summary>
+		public DotBBS.Model.Mail GetModel(string where)
+		{
+			
+			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
+			strSql.Append("select  ");
+			strSql.Append(" [MailID],[ToUser],[FromUser],[Title],[Content],[AddTime],[IsRead],[IsDelete] ");
+			strSql.Append(" from DotMail ");
+			strSql.Append(" where 1=1 "+where);
+			DotBBS.Model.Mail model=new DotBBS.Model.Mail();
+			DataSet ds = db.GetDataSet(strSql.ToString());
+			if(ds.Tables[0].Rows.Count>0)
+			{
+				model.MailID=int.Parse(ds.Tables[0].Rows[0]["MailID"].ToString());
+				model.ToUser=ds.Tables[0].Rows[0]["ToUser"].ToString();
+				model.FromUser=ds.Tables[0].Rows[0]["FromUser"].ToString();
+				model.Title=ds.Tables[0].Rows[0]["Title"].ToString();
+				model.Content=ds.Tables[0].Rows[0]["Content"].ToString();
+				if(ds.Tables[0].Rows[0]["AddTime"].ToString()!="")
+				{
+					model.AddTime=DateTime.Parse(ds.Tables[0].Rows[0]["AddTime"].ToString());
+				}
+				model.IsRead=Convert.ToBoolean(ds.Tables[0].Rows[0]["IsRead"].ToString());
+				model.IsDelete=Convert.ToBoolean(ds.Tables[0].Rows[0]["IsDelete"].ToString());
+				return model;
+			}
+			else
+			{
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// 获得某一字段列表
+		/// </summary>
+		public System.Collections.Generic.IList<string> GetFieldValues(string fields, string where)
+		{
+			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
+			strSql.Append("select "+fields+" from [DotMail] where 1>0 "+where);
+			return db.GetList(strSql.ToString());
+		}
+
+		/// <summary>
+		/// 获得数据列表
+		/// </summary>
+		public DataSet GetList(string fields, string strWhere)
+		{
+			System.Text.StringBuilder strSql = new System.Text.StringBuilder();
+            strSql.Append("select " + fields + " ");
+			strSql.Append(" FROM DotMail ");
+			if(strWhere.Trim()!="")
+			{
+				strSql.Append(" where 1=1 "+strWhere); 
+			}
+			return db.GetDataSet(strSql.ToString());
+		}
+
+		/// <summary>
+		/// 获得记录总数
+		/// </summary>
+		public int GetRecordCount(string strWhere)
+		{
+            System.Text.StringBuilder strSql = new System.Text.StringBuilder();
+			strSql.Append("select count(1) ");
+			strSql.Append(" FROM DotMail where 1 > 0 "+strWhere);
+			object obj = db.ExecuteScalar(strSql.ToString());
+			if (obj != null)
+			{
+				return int.Parse(obj.ToString());
+			}
+			else
+			{
+				return 0;
+			}
+		}
+
+		/// <summary>
+		/// 分页查询数据
+		/// </summary>
+		/// <param name="pageIndex">当前页 pageIndex </param>
+		/// <param name="pageSize">页大小 pageSize </param>
+		/// <param name="fields">队列字段 fields </param>
+		/// <param name="conditions">条件 conditions</param>
+		/// <param name="orderField">排序字段 orderField </param>
+		/// <param name="isDesc">是否降序 isDesc </param>
+		/// <returns>DataTable</returns>
+		public DataTable GetPageDataTable(int pageIndex, int pageSize, string fields, string conditions, string orderField, bool isDesc)
+		{
+			return db.GetPageDataTable(pageIndex, pageSize, fields, "DotMail", conditions, orderField, isDesc); 
+		}
+
+		#endregion  BasicMethod
+	}
+}
