@@ -10,6 +10,7 @@ namespace DotBBS.Model
 		private int _bigclasspos;		/// 大分类位置
 		private string _info;			/// 备注
 		private bool _isshow;			/// 是否显示
+		private string _boardmasters;			/// 版主列表(用户ID,逗号分隔)
 		public int BigClassID
 		{
 			set{ _bigclassid=value;}
@@ -34,6 +35,11 @@ namespace DotBBS.Model
 		{
 			set{ _isshow=value;}
 			get{return _isshow;}
+		}
+		public string BoardMasters
+		{
+			set{_boardmasters=value;}
+			get{return _boardmasters;}
 		}
 	}
 }

@@ -29,6 +29,16 @@ namespace DotBBS.Model
 		private int _regPayMoney;			/// 注册获得家底
 		private int _loginPayScore;			/// 登陆获得积分
 		private int _loginPayMoney;			/// 登陆获得家底
+		private bool _isclosetopic;			/// 是否关闭发帖
+		private bool _isclosepost;			/// 是否关闭回帖
+		private bool _isurltrans;			/// 是否启用地址重写
+		private bool _isshowrecentcount;			/// 是否显示最近统计
+		private string _urltransext;			/// 地址重写扩展名
+		private string _skinname;			/// 皮肤名称
+		private string _titleext;			/// 标题后缀
+		private int _topicnumbase;			/// 帖子数基数
+		private int _replynumbase;			/// 回帖数基数
+		private int _usernumbase;			/// 用户数基数
 
 		public int LoginPayMoney
 		{
@@ -150,5 +160,55 @@ namespace DotBBS.Model
 			set{_badwords=value;}
 			get{return _badwords;}
 		}	
+		public bool IsCloseTopic
+		{
+			set{_isclosetopic=value;}
+			get{return _isclosetopic;}
+		}
+		public bool IsClosePost
+		{
+			set{_isclosepost=value;}
+			get{return _isclosepost;}
+		}
+		public bool IsUrlTrans
+		{
+			set{_isurltrans=value;}
+			get{return _isurltrans;}
+		}
+		public bool IsShowRecentCount
+		{
+			set{_isshowrecentcount=value;}
+			get{return _isshowrecentcount;}
+		}
+		public string UrlTransExt
+		{
+			set{_urltransext=value;}
+			get{return _urltransext;}
+		}
+		public string SkinName
+		{
+			set{_skinname=value;}
+			get{return _skinname;}
+		}
+		public string TitleExt
+		{
+			set{_titleext=value;}
+			get{return _titleext;}
+		}
+		public int TopicNumBase
+		{
+			set{_topicnumbase=value;}
+			get{return _topicnumbase;}
+		}
+		public int ReplyNumBase
+		{
+			set{_replynumbase=value;}
+			get{return _replynumbase;}
+		}
+		public int UserNumBase
+		{
+			set{_usernumbase=value;}
+			get{return _usernumbase;}
+		}
 	}
 }

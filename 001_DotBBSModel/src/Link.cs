@@ -13,6 +13,9 @@ namespace DotBBS.Model
 		private string _pic;					/// 链接LOGO
 		private string _url;					/// 链接地址
 		private DateTime _updatetime;			/// 更新时间
+		private string _webinfo;			/// 网站介绍
+		private bool _ispass;			/// 是否通过审核
+		private bool _isindex;			/// 是否首页显示
 		public int ID
 		{
 			set{_id=value;}
@@ -42,6 +45,21 @@ namespace DotBBS.Model
 		{
 			set{_updatetime=value;}
 			get{return _updatetime;}
+		}
+		public string WebInfo
+		{
+			set{_webinfo=value;}
+			get{return _webinfo;}
+		}
+		public bool IsPass
+		{
+			set{_ispass=value;}
+			get{return _ispass;}
+		}
+		public bool IsIndex
+		{
+			set{_isindex=value;}
+			get{return _isindex;}
 		}
 	}
 }

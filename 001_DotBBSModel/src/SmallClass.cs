@@ -12,6 +12,7 @@ namespace DotBBS.Model
 		private string _info;			/// 备注
 		private bool _isshow;			/// 是否显示
 		private bool _islock;			/// 是否锁定(不可发布回复)
+		private string _boardmasters;			/// 版主列表(用户ID,逗号分隔)
 		public int SmallClassID
 		{
 			set{_smallclassid=value;}
@@ -46,6 +47,11 @@ namespace DotBBS.Model
 		{
 			set{_islock=value;}
 			get{return _islock;}
+		}
+		public string BoardMasters
+		{
+			set{_boardmasters=value;}
+			get{return _boardmasters;}
 		}
 	}
 }
