@@ -57,8 +57,16 @@ namespace DotBBS.Data
 			strSql.Append("'"+SqlText(model.UserID)+"',");
 			strSql.Append("'"+SqlText(model.Question)+"',");
 			strSql.Append("'"+SqlText(model.Answer)+"',");
-			strSql.Append(""+model.IsPassed+",");
-			strSql.Append(""+model.IsLocked+",");
+            if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1")
+            {
+                strSql.Append("" + model.IsPassed + ",");
+                strSql.Append("" + model.IsLocked + ",");
+            }
+            else
+            {
+                strSql.Append(model.IsPassed ? "1," : "0,");
+                strSql.Append(model.IsLocked ? "1," : "0,");
+            }
 			strSql.Append("'"+model.RegDate+"',");
 			strSql.Append("'"+model.LastDate+"',");
 			strSql.Append("'"+SqlText(model.LastIP)+"',");
@@ -98,8 +106,16 @@ namespace DotBBS.Data
 			strSql.Append("UserID='"+SqlText(model.UserID)+"',");
 			strSql.Append("Question='"+SqlText(model.Question)+"',");
 			strSql.Append("Answer='"+SqlText(model.Answer)+"',");
-			strSql.Append("IsPassed="+model.IsPassed+",");
-			strSql.Append("IsLocked="+model.IsLocked+",");
+            if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1")
+            {
+                strSql.Append("IsPassed=" + model.IsPassed + ",");
+                strSql.Append("IsLocked=" + model.IsLocked + ",");
+            }
+            else
+            {
+                strSql.Append(model.IsPassed ? "IsPassed=1," : "IsPassed=0,");
+                strSql.Append(model.IsLocked ? "IsLocked=1," : "IsLocked=0,");
+            }
 			strSql.Append("RegDate='"+model.RegDate+"',");
 			strSql.Append("LastDate='"+model.LastDate+"',");
 			strSql.Append("LastIP='"+SqlText(model.LastIP)+"',");
@@ -139,8 +155,16 @@ namespace DotBBS.Data
             strSql.Append("UserID='" + SqlText(model.UserID) + "',");
             strSql.Append("Question='" + SqlText(model.Question) + "',");
             strSql.Append("Answer='" + SqlText(model.Answer) + "',");
-            strSql.Append("IsPassed=" + model.IsPassed + ",");
-            strSql.Append("IsLocked=" + model.IsLocked + ",");
+            if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1")
+            {
+                strSql.Append("IsPassed=" + model.IsPassed + ",");
+                strSql.Append("IsLocked=" + model.IsLocked + ",");
+            }
+            else
+            {
+                strSql.Append(model.IsPassed ? "IsPassed=1," : "IsPassed=0,");
+                strSql.Append(model.IsLocked ? "IsLocked=1," : "IsLocked=0,");
+            }
             strSql.Append("RegDate='" + model.RegDate + "',");
             strSql.Append("LastDate='" + model.LastDate + "',");
             strSql.Append("LastIP='" + SqlText(model.LastIP) + "',");
@@ -204,6 +228,17 @@ namespace DotBBS.Data
 			StringBuilder strSql=new StringBuilder();
 			strSql.Append("delete from [DotUser] ");
 			strSql.Append(" where UID="+ID);
+			db.ExecuteNonQuery(strSql.ToString());
+		}
+
+		/// <summary>
+		/// 按条件删除数据
+		/// </summary>
+		public void Delete(string where)
+		{
+			StringBuilder strSql=new StringBuilder();
+			strSql.Append("delete from [DotUser] ");
+			strSql.Append(" where 1=1 " + where);
 			db.ExecuteNonQuery(strSql.ToString());
 		}
 
@@ -397,6 +432,12 @@ namespace DotBBS.Data
         public IList<T> GetPageList<T>(int pageIndex, int pageSize, string fields, string conditions, string orderField, bool isDesc)
         {
             DataTable dt = db.GetPageDataTable(pageIndex, pageSize, fields, "DotUser", conditions, orderField, isDesc);
+
+            return DotConvert.DataTableToList<T>(dt);
+        }
+        public IList<T> GetMPageList<T>(int pageIndex, int pageSize, string fields, string conditions, string orderField, bool isDesc)
+        {
+            DataTable dt = db.GetMPageDataTable(pageIndex, pageSize, fields, "DotUser", conditions, orderField, isDesc);
 
             return DotConvert.DataTableToList<T>(dt);
         }

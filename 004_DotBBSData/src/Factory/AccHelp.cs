@@ -229,6 +229,36 @@ namespace DotBBS.Data.Factory
                 throw new Exception(strException + " " + ex.Message);
             }
         }
+
+        public DataTable GetMPageDataTable(int pageIndex, int pageSize, string fields, string tableName, string conditions, string orderField, bool isDesc)
+        {
+            if (pageIndex < 1)
+            {
+                pageIndex = 1;
+            }
+            //取前 pageIndex * pageSize 条, 只填充最后一页
+            string pageCmdText = "select top " + pageIndex * pageSize + " " + fields + " from " + tableName + " where 1 > 0 " + conditions + " order by " + orderField + " " + (isDesc ? "desc" : "asc");
+            try
+            {
+                using (OleDbConnection conn = new OleDbConnection(GetConnString()))
+                {
+                    conn.Open();
+                    OleDbDataAdapter da = new OleDbDataAdapter(pageCmdText, conn);
+                    DataTable table = new DataTable();
+                    da.Fill((pageIndex - 1) * pageSize, pageSize, table);
+                    return table;
+                }
+            }
+            catch (Exception ex)
+            {
+                string strException = "";
+                if (bShowSql)
+                {
+                    strException = pageCmdText;
+                }
+                throw new Exception(strException + " " + ex.Message);
+            }
+        }
         #endregion
     }
 }

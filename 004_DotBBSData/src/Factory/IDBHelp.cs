@@ -20,5 +20,7 @@ namespace DotBBS.Data.Factory
         IList<string> GetList(string commandText);
 
         DataTable GetPageDataTable(int pageIndex, int pageSize, string fields, string tableName, string conditions, string orderField, bool isDesc);
+
+        DataTable GetMPageDataTable(int pageIndex, int pageSize, string fields, string tableName, string conditions, string orderField, bool isDesc);
     }
 }

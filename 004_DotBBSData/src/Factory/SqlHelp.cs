@@ -252,5 +252,43 @@ namespace DotBBS.Data.Factory
                 throw new Exception(msg + " " + ex.Message);
             }
         }
+
+        /// <summary>
+        /// 分页查询数据(按行号分页, 排序字段可为多个字段, 也可不在队列字段中)
+        /// </summary>
+        /// <param name="pageIndex">当前页</param>
+        /// <param name="pageSize">页大小</param>
+        /// <param name="fields">队列字段</param>
+        /// <param name="tableName">表名称</param>
+        /// <param name="conditions">条件</param>
+        /// <param name="orderField">排序字段</param>
+        /// <param name="isDesc">是否降序</param>
+        /// <returns>DataTable</returns>
+        public DataTable GetMPageDataTable(int pageIndex, int pageSize, string fields, string tableName, string conditions, string orderField, bool isDesc)
+        {
+            if (pageIndex < 1) { pageIndex = 1; }
+            string strSql = @"select * from (select row_number() over (order by " + orderField + " " + (isDesc ? "desc" : "asc") + ") as RowNum, " + fields
+                + " from " + tableName + " where 1 > 0 " + conditions + @")table1 where RowNum between @StartRow and @EndRow order by RowNum";
+            try
+            {
+                using (SqlConnection sqlConn = new SqlConnection(GetConnString()))
+                {
+                    sqlConn.Open();
+                    SqlCommand cmd = new SqlCommand(strSql, sqlConn);
+                    cmd.Parameters.AddWithValue("@StartRow", (pageIndex - 1) * pageSize + 1);
+                    cmd.Parameters.AddWithValue("@EndRow", pageIndex * pageSize);
+                    SqlDataAdapter adapter = new SqlDataAdapter(cmd);
+                    DataTable dt = new DataTable();
+                    adapter.Fill(dt);
+                    return dt;
+                }
+            }
+            catch (Exception ex)
+            {
+                string msg = "";
+                if (bShowSql) { msg = strSql; }
+                throw new Exception(msg + " " + ex.Message);
+            }
+        }
     }
 }
