@@ -27,6 +27,7 @@ namespace DotBBS.Business
         {
             dal.Add(model);
 
+            CacheUtil.Remove("DotBBS_Link_20");
             CacheUtil.Remove("DotBBS_Link_20_text");
             CacheUtil.Remove("DotBBS_Link_20_pic");
         }
@@ -40,6 +41,7 @@ namespace DotBBS.Business
         {
             dal.Update(model);
 
+            CacheUtil.Remove("DotBBS_Link_20");
             CacheUtil.Remove("DotBBS_Link_20_text");
             CacheUtil.Remove("DotBBS_Link_20_pic");
         }
@@ -51,6 +53,7 @@ namespace DotBBS.Business
         {
             dal.Delete(ID);
 
+            CacheUtil.Remove("DotBBS_Link_20");
             CacheUtil.Remove("DotBBS_Link_20_text");
             CacheUtil.Remove("DotBBS_Link_20_pic");
         }
@@ -72,6 +75,20 @@ namespace DotBBS.Business
             return DotConvert.DataTableToList<Link>(dal.GetList(strWhere).Tables[0]);
         }
 
+
+        /// <summary>
+        /// 得到数据列表
+        /// </summary>
+        public IList<Link> GetList(string top, string strWhere)
+        {
+            if (!CacheUtil.IsExist("DotBBS_Link_20"))
+            {
+                CacheUtil.Insert("DotBBS_Link_20", DotConvert.DataTableToList<Link>(dal.GetList(top, strWhere).Tables[0]), DotConstType.EXPIRATION_DAY);
+            }
+
+            //从Cache里取数据。
+            return CacheUtil.Read("DotBBS_Link_20") as IList<Link>;
+        }
 
         /// <summary>
         /// 得到数据列表

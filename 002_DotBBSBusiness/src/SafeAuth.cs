@@ -43,6 +43,7 @@ namespace DotBBS.Business
         public static void UserLogout()
         {
             DotSession.Delete("DotBBS_User");
+            HttpContext.Current.Response.Redirect("Default.aspx");
         }
     }
 }

@@ -243,7 +243,11 @@ namespace DotBBS.Business
                 CacheUtil.Insert("DotBBS_BoardMaster_SC_" + smallClassID, GetBoardMasterFromDB(smallClassID), DotConstType.EXPIRATION_DAY);
             }
 
-            return (CacheUtil.Read("DotBBS_BoardMaster_SC_" + smallClassID)).ToString();
+            if (CacheUtil.Read("DotBBS_BoardMaster_SC_" + smallClassID) != null)
+            {
+                return (CacheUtil.Read("DotBBS_BoardMaster_SC_" + smallClassID)).ToString();
+            }
+            return "&nbsp;";
         }
         private static string GetBoardMasterFromDB(string smallClassID)
         {

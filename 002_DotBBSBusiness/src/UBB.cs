@@ -1,5 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
+using System.Web;
 
 namespace DotBBS.Business
 {
@@ -23,7 +24,7 @@ namespace DotBBS.Business
                         if (tem.Length > 2)
                         {
 
-                            string strImg = "<img src=\"../DotBBS_Net/images/icons/" + tem[1] + "/" + tem[2].Replace("/]", "") + "\"/>";
+                            string strImg = "<img src=\"../DotBBS_Net/images/icons/" + HttpUtility.HtmlAttributeEncode(tem[1]) + "/" + HttpUtility.HtmlAttributeEncode(tem[2].Replace("/]", "")) + "\"/>";
 
                             input = input.Replace(str, strImg);
 
