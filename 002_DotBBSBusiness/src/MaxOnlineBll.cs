@@ -17,6 +17,7 @@ namespace DotBBS.Business
 		public void Update(DotBBS.Model.MaxOnline model)
 		{
 			dal.Update(model);
+            CacheUtil.Remove("DotBBS_MaxOnline");
 		}
         /// <summary>
         /// 实体化

@@ -123,7 +123,7 @@ namespace DotBBS.API
             try
             {
                 UserBll StudyDal = new UserBll();
-                StudyDal.Update("UserPass|" + CommUtil.DotEnCrypt(NewPassword, PreRndBll.GetModel().SafeStart) + "", "and UserID='" + SqlEscape(UserID) + "'");
+                StudyDal.Update("UserPass|'" + CommUtil.DotEnCrypt(NewPassword, PreRndBll.GetModel().SafeStart) + "'", "and UserID='" + SqlEscape(UserID) + "'");
             }
             catch
             {

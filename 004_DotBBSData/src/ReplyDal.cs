@@ -172,11 +172,11 @@ namespace DotBBS.Data
             string set = "";
             if (fieldValues != "")
             {
-                if (fieldValues.Substring(fieldValues.Length - 1) != ",")
+                if (fieldValues.Substring(fieldValues.Length - 1) != "#")
                 {
-                    fieldValues += ",";
+                    fieldValues += "#";
                 }
-                string[] arrFieldValue = fieldValues.Split(',');
+                string[] arrFieldValue = fieldValues.Split('#');
                 for (int i = 0; i < arrFieldValue.Length; i++)
                 {
                     if (arrFieldValue[i] != "")
@@ -231,6 +231,7 @@ namespace DotBBS.Data
 
             DotBBS.Model.Reply model = new DotBBS.Model.Reply();
             DataSet ds = db.GetDataSet(strSql.ToString());
+            model.ID = ID;
             if (ds.Tables[0].Rows.Count > 0)
 			{
 				if(ds.Tables[0].Rows[0]["TID"].ToString()!="")
