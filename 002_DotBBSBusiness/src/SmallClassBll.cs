@@ -65,6 +65,7 @@ namespace DotBBS.Business
         {
             dal.DeleteByBigClass(ID);
             CacheUtil.Remove("DotBBS_SmallClass_BC_" + ID.ToString());
+            CacheUtil.RemoveByRegexp("DotBBS_SmallClass_SC_.?");
         }
 
 

@@ -42,6 +42,7 @@ namespace DotBBS.Business
             CacheUtil.RemoveByRegexp("DotBBS_BoardLastPost_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardTopicCount_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardReplyCount_SC_.?");
+            CacheUtil.RemoveByRegexp("DotBBS_BoardState_SC_.?");
 		}
 		/// <summary>
 		/// 更新一条数据
@@ -52,6 +53,7 @@ namespace DotBBS.Business
             CacheUtil.RemoveByRegexp("DotBBS_BoardLastPost_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardTopicCount_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardReplyCount_SC_.?");
+            CacheUtil.RemoveByRegexp("DotBBS_BoardState_SC_.?");
 		}
         /// <summary>
         /// 删除数据
@@ -62,6 +64,7 @@ namespace DotBBS.Business
             CacheUtil.RemoveByRegexp("DotBBS_BoardLastPost_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardTopicCount_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardReplyCount_SC_.?");
+            CacheUtil.RemoveByRegexp("DotBBS_BoardState_SC_.?");
         }
         public void Delete(string where)
         {
@@ -69,6 +72,7 @@ namespace DotBBS.Business
             CacheUtil.RemoveByRegexp("DotBBS_BoardLastPost_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardTopicCount_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardReplyCount_SC_.?");
+            CacheUtil.RemoveByRegexp("DotBBS_BoardState_SC_.?");
         }
 
         /// <summary>
