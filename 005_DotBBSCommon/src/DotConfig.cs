@@ -17,12 +17,11 @@ namespace DotBBS.Common
         }
 
         /// <summary>
-        /// 读取 connectionStrings 中的连接字符串, 不存在时读取同名的 appSettings
+        /// 读取 connectionStrings 中的连接字符串
         /// </summary>
         public static string GetConnString(string name)
         {
-            ConnectionStringSettings setting = ConfigurationManager.ConnectionStrings[name];
-            return setting == null ? GetAppSettingsValue(name) : setting.ConnectionString;
+            return ConfigurationManager.ConnectionStrings[name].ConnectionString;
         }
     }
 }
