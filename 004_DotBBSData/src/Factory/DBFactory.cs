@@ -22,9 +22,6 @@ namespace DotBBS.Data.Factory
                     case "2":
                         className = "Factory.SqlHelp";
                         break;
-                    case "3":
-                        className = "Factory.OracleHelp";
-                        break;
                     default:
                         className = "Factory.AccHelp";
                         break;
