@@ -41,10 +41,12 @@ namespace DotBBS.Business
         /// </summary>
         public void Update(SmallClass model)
         {
+            CacheUtil.Remove("DotBBS_SmallClass_BC_" + dal.GetModel(model.SmallClassID).BigClassID.ToString());
             dal.Update(model);
             CacheUtil.Remove("DotBBS_SmallClass_BC_" + model.BigClassID.ToString());
             CacheUtil.Remove("DotBBS_SmallClass_SC_" + model.SmallClassID.ToString());
             CacheUtil.Remove("DotBBS_BoardState_SC_" + model.SmallClassID.ToString());
+            CacheUtil.Remove("DotBBS_BoardMaster_SC_" + model.SmallClassID.ToString());
         } 
         
         /// <summary>

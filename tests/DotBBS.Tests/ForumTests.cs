@@ -85,16 +85,28 @@ namespace DotBBS.Tests
 
             SmallClass m = bll.GetModel(second);
             Assert.Equal("two", m.Info);
+            Assert.Equal("", SmallClassBll.GetBoardMaster(second.ToString()));
             m.IsLock = true;
             m.BoardMasters = "bm";
             bll.Update(m);
             Assert.True(bll.GetModel(second).IsLock);
             DataTable dt = bll.GetDataSet("and BigClassID=" + big + " and IsLock=1").Tables[0];
             Assert.Equal("bm", Assert.Single(Col<string>(dt, "BoardMasters")));
+            Assert.Equal("<a href=\"UserInfo.aspx?UserID=bm\" style=\"color:#333333;\" target=\"_blank\">bm</a>", SmallClassBll.GetBoardMaster(second.ToString()));
 
+            // a board moved to another category leaves the old category's list; deleting it drops it from the new one
+            int other;
+            int stay = Board("BrdJobY", "", out other);
+            Assert.Single(bll.GetList("and BigClassID=" + other, other.ToString()));
+            Assert.Equal(2, bll.GetList("and BigClassID=" + big, ext).Count);
+            m = bll.GetModel(first);
+            m.BigClassID = other;
+            bll.Update(m);
+            Assert.Equal(new[] { second }, bll.GetList("and BigClassID=" + big, ext).Select(s => s.SmallClassID));
+            Assert.Equal(new[] { first, stay }, bll.GetList("and BigClassID=" + other + " order by SmallClassID", other.ToString()).Select(s => s.SmallClassID));
             bll.Delete(first);
             Assert.Null(bll.GetModel(first));
-            Assert.Equal(new[] { second }, bll.GetList("and BigClassID=" + big, ext).Select(s => s.SmallClassID));
+            Assert.Equal(new[] { stay }, bll.GetList("and BigClassID=" + other, other.ToString()).Select(s => s.SmallClassID));
             bll.Add(new SmallClass { BigClassID = big, SmallClassName = "BrdJob3" });
             bll.DeleteByBigClass(big);
             Assert.Empty(bll.GetList("and BigClassID=" + big, ext));
