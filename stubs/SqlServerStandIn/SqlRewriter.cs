@@ -182,6 +182,7 @@ namespace SqlServerStandIn
         /// select [distinct] top N ... becomes select ... limit N, the limit placed at the end of
         /// the select's own level (before the parenthesis that closes its derived table, or at
         /// the end of the statement), after its ORDER BY; datediff(d, ...) gets its date-part quoted.
+        /// A quoted date-part, or a bare True or False, fails as it does on SQL Server.
         /// </summary>
         private static string Rewrite(List<string> tokens)
         {
@@ -247,6 +248,13 @@ namespace SqlServerStandIn
                     int comma = Next(tokens, part);
                     if (At(tokens, open) == "(" && IsBareWord(At(tokens, part)) && At(tokens, comma) == ",")
                         tokens[part] = "'" + tokens[part] + "'";
+                    else if (At(tokens, open) == "(" && At(tokens, part).StartsWith("'"))
+                        throw new InvalidOperationException("Invalid parameter 1 specified for datediff.");
+                }
+                else if (Is(t, "true") || Is(t, "false"))
+                {
+                    // T-SQL has no such literals: a bare True or False is a column name, and no table has one
+                    throw new InvalidOperationException("Invalid column name '" + t + "'.");
                 }
                 sb.Append(t);
             }
