@@ -71,7 +71,7 @@ namespace DotBBS.Data.Factory
             return "provider=Microsoft.jet.OLEDB.4.0;data Source=" + CommUtil.GetAppPath(1) + DotConfig.GetConnString("AccConnString");
         }
 
-        public object ExecuteScalar(string commandText)
+        public object ExecuteScalar(string commandText, params object[] values)
         {
             try
             {
@@ -79,6 +79,10 @@ namespace DotBBS.Data.Factory
                 {
                     conn.Open();
                     OleDbCommand cmd = new OleDbCommand(commandText, conn);
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
+                    }
                     return cmd.ExecuteScalar();
                 }
             }
@@ -93,7 +97,7 @@ namespace DotBBS.Data.Factory
             }
         }
 
-        public int ExecuteNonQuery(string commandText)
+        public int ExecuteNonQuery(string commandText, params object[] values)
         {
             try
             {
@@ -101,6 +105,10 @@ namespace DotBBS.Data.Factory
                 {
                     conn.Open();
                     OleDbCommand cmd = new OleDbCommand(commandText, conn);
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
+                    }
                     return cmd.ExecuteNonQuery();
                 }
             }
@@ -124,12 +132,12 @@ namespace DotBBS.Data.Factory
             }
         }
 
-        public bool IsExists(string commandText)
+        public bool IsExists(string commandText, params object[] values)
         {
             bool bIsExists = false;
             try
             {
-                object Obj = ExecuteScalar(commandText);
+                object Obj = ExecuteScalar(commandText, values);
                 if ((Obj != null) && (Obj.ToString() != "0"))
                 {
                     bIsExists = true;

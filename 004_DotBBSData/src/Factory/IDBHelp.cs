@@ -10,11 +10,12 @@ namespace DotBBS.Data.Factory
 
         string GetConnString();
 
-        object ExecuteScalar(string commandText);
+        // values: the parameters @p0, @p1 ... that the command text names, in that order (null as empty text)
+        object ExecuteScalar(string commandText, params object[] values);
 
-        int ExecuteNonQuery(string commandText);
+        int ExecuteNonQuery(string commandText, params object[] values);
 
-        bool IsExists(string commandText);
+        bool IsExists(string commandText, params object[] values);
 
         int GetRecordCount(string commandText);
         IList<string> GetList(string commandText);

@@ -83,7 +83,7 @@ namespace DotBBS.Data.Factory
         /// </summary>
         /// <param name="commandText">命令字符串</param>
         /// <returns>object</returns>
-        public object ExecuteScalar(string commandText)
+        public object ExecuteScalar(string commandText, params object[] values)
         {
             try
             {
@@ -91,6 +91,10 @@ namespace DotBBS.Data.Factory
                 {
                     sqlConn.Open();
                     SqlCommand cmd = new SqlCommand(commandText, sqlConn);
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
+                    }
                     return cmd.ExecuteScalar();
                 }
             }
@@ -107,7 +111,7 @@ namespace DotBBS.Data.Factory
         /// </summary>
         /// <param name="commandText">命令字符串</param>
         /// <returns>int</returns>
-        public int ExecuteNonQuery(string commandText)
+        public int ExecuteNonQuery(string commandText, params object[] values)
         {
             try
             {
@@ -115,6 +119,10 @@ namespace DotBBS.Data.Factory
                 {
                     sqlConn.Open();
                     SqlCommand cmd = new SqlCommand(commandText, sqlConn);
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
+                    }
                     return cmd.ExecuteNonQuery();
                 }
             }
@@ -131,12 +139,12 @@ namespace DotBBS.Data.Factory
         /// </summary>
         /// <param name="commandText"></param>
         /// <returns>bool</returns>
-        public bool IsExists(string commandText)
+        public bool IsExists(string commandText, params object[] values)
         {
             bool bResult = false;
             try
             {
-                object result = ExecuteScalar(commandText);
+                object result = ExecuteScalar(commandText, values);
                 if (result != null && result.ToString() != "0")
                 {
                     bResult = true;
