@@ -34,8 +34,8 @@ namespace DotBBS.Data
 		public bool Exists(string name)
 		{
 			System.Text.StringBuilder strSql = new System.Text.StringBuilder();
-			strSql.Append("select count(1) from DotAd where AdName='" + name + "'");
-			return db.IsExists(strSql.ToString());
+			strSql.Append("select count(1) from DotAd where AdName=@p0");
+			return db.IsExists(strSql.ToString(), name);
 		}
 
 
@@ -49,15 +49,15 @@ namespace DotBBS.Data
 			strSql.Append("AdName,AdType,AdText,AdPic,AdUrl,UpdateTime");
 			strSql.Append(")");
 			strSql.Append(" values (");
-			strSql.Append("'"+model.AdName+"',");
-			strSql.Append("'" + model.ADType + "',");
-			strSql.Append("'" + model.AdText + "',");
-			strSql.Append("'" + model.AdPic + "',");
-			strSql.Append("'" + model.AdUrl + "',");
+			strSql.Append("@p0,");
+			strSql.Append("@p1,");
+			strSql.Append("@p2,");
+			strSql.Append("@p3,");
+			strSql.Append("@p4,");
 			strSql.Append("'" + model.UpdateTime + "'");
 			strSql.Append(")");
 			
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.AdName, model.ADType, model.AdText, model.AdPic, model.AdUrl);
 		}
 		/// <summary>
 		/// 更新一条数据
@@ -66,14 +66,14 @@ namespace DotBBS.Data
 		{
 			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
 			strSql.Append("update DotAd set ");
-			strSql.Append("AdName='" + model.AdName + "',");
-			strSql.Append("AdType='" + model.ADType + "',");
-			strSql.Append("AdText='" + model.AdText + "',");
-			strSql.Append("AdPic='" + model.AdPic + "',");
-			strSql.Append("AdUrl='" + model.AdUrl + "',");
+			strSql.Append("AdName=@p0,");
+			strSql.Append("AdType=@p1,");
+			strSql.Append("AdText=@p2,");
+			strSql.Append("AdPic=@p3,");
+			strSql.Append("AdUrl=@p4,");
 			strSql.Append("UpdateTime='" + model.UpdateTime + "'");
 			strSql.Append(" where ID="+model.ID+"");
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.AdName, model.ADType, model.AdText, model.AdPic, model.AdUrl);
 		}
 
 		/// <summary>

@@ -23,8 +23,8 @@ namespace DotBBS.Data
 		public bool Exists(string BigClassName)
 		{
 			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
-			strSql.Append("select count(1) from DotBigClass where BigClassName='"+BigClassName+"'");
-            return db.IsExists(strSql.ToString());
+			strSql.Append("select count(1) from DotBigClass where BigClassName=@p0");
+            return db.IsExists(strSql.ToString(), BigClassName);
 		}
 
 
@@ -38,12 +38,12 @@ namespace DotBBS.Data
 			strSql.Append("BigClassName,BigClassPos,Info,IsShow");
 			strSql.Append(")");
 			strSql.Append(" values (");
-			strSql.Append("'"+model.BigClassName+"',");
+			strSql.Append("@p0,");
 			strSql.Append(""+model.BigClassPos+",");
-			strSql.Append("'"+model.Info+"',");
-			strSql.Append(""+model.IsShow+"");
+			strSql.Append("@p1,");
+			strSql.Append("@p2");
 			strSql.Append(")");
-            db.ExecuteNonQuery(strSql.ToString());
+            db.ExecuteNonQuery(strSql.ToString(), model.BigClassName, model.Info, model.IsShow);
 		}
 		/// <summary>
 		/// 更新一条数据
@@ -52,12 +52,12 @@ namespace DotBBS.Data
 		{
 			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
 			strSql.Append("update DotBigClass set ");
-			strSql.Append("BigClassName='"+model.BigClassName+"',");
+			strSql.Append("BigClassName=@p0,");
 			strSql.Append("BigClassPos="+model.BigClassPos+",");
-			strSql.Append("Info='"+model.Info+"',");
-			strSql.Append("IsShow="+model.IsShow+"");
+			strSql.Append("Info=@p1,");
+			strSql.Append("IsShow=@p2");
 			strSql.Append(" where BigClassID="+model.BigClassID+"");
-            db.ExecuteNonQuery(strSql.ToString());
+            db.ExecuteNonQuery(strSql.ToString(), model.BigClassName, model.Info, model.IsShow);
 		}
 
 		/// <summary>

@@ -45,8 +45,8 @@ namespace DotBBS.Data
             strSql.Append("'" + Quote(model.SiteName) + "',");
             strSql.Append("'" + Quote(model.Logo) + "',");
             strSql.Append("'" + Quote(model.DisallowIP) + "',");
-            strSql.Append("" + model.IsCloseReg + ",");
-            strSql.Append("" + model.IsCloseBBS + ",");
+            strSql.Append("@p0,");
+            strSql.Append("@p1,");
             strSql.Append("" + model.PostPay + ",");
             strSql.Append("" + model.ReplyPay + ",");
             strSql.Append("" + model.GoodPay + ",");
@@ -67,7 +67,7 @@ namespace DotBBS.Data
             strSql.Append("" + model.LoginPayScore + ",");
             strSql.Append("" + model.LoginPayMoney + "");
             strSql.Append(")");
-            db.ExecuteNonQuery(strSql.ToString());
+            db.ExecuteNonQuery(strSql.ToString(), model.IsCloseReg, model.IsCloseBBS);
         }
         /// <summary>
         /// 更新一条数据
@@ -79,8 +79,8 @@ namespace DotBBS.Data
             strSql.Append("SiteName='" + Quote(model.SiteName) + "',");
             strSql.Append("Logo='" + Quote(model.Logo) + "',");
             strSql.Append("DisallowIP='" + Quote(model.DisallowIP) + "',");
-            strSql.Append("IsCloseReg=" + model.IsCloseReg + ",");
-            strSql.Append("IsCloseBBS=" + model.IsCloseBBS + ",");
+            strSql.Append("IsCloseReg=@p0,");
+            strSql.Append("IsCloseBBS=@p1,");
             strSql.Append("PostPay=" + model.PostPay + ",");
             strSql.Append("ReplyPay=" + model.ReplyPay + ",");
             strSql.Append("GoodPay=" + model.GoodPay + ",");
@@ -100,7 +100,7 @@ namespace DotBBS.Data
             strSql.Append("RegPayMoney=" + model.RegPayMoney + ",");
             strSql.Append("LoginPayScore=" + model.LoginPayScore + ",");
             strSql.Append("LoginPayMoney=" + model.LoginPayMoney + "");
-            db.ExecuteNonQuery(strSql.ToString());
+            db.ExecuteNonQuery(strSql.ToString(), model.IsCloseReg, model.IsCloseBBS);
         }
 
         /// <summary>

@@ -38,12 +38,12 @@ namespace DotBBS.Data
 			strSql.Append("UserID,FriendUser,AddTime");
 			strSql.Append(")");
 			strSql.Append(" values (");
-			strSql.Append("'"+model.UserID+"',");
-			strSql.Append("'"+model.FriendUser+"',");
+			strSql.Append("@p0,");
+			strSql.Append("@p1,");
 			strSql.Append("'"+model.AddTime+"'");
 			strSql.Append(")");
 			
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.UserID, model.FriendUser);
 		}
 		/// <summary>
 		/// 更新一条数据
@@ -52,11 +52,11 @@ namespace DotBBS.Data
 		{
 			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
 			strSql.Append("update DotFriend set ");
-			strSql.Append("UserID='"+model.UserID+"',");
-			strSql.Append("FriendUser='"+model.FriendUser+"',");
+			strSql.Append("UserID=@p0,");
+			strSql.Append("FriendUser=@p1,");
 			strSql.Append("AddTime='"+model.AddTime+"'");
 			strSql.Append(" where 1=1 "+where);
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.UserID, model.FriendUser);
 		}
 		public void Update(string fieldValues, string where)
 		{

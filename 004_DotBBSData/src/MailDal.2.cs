@@ -38,16 +38,16 @@ namespace DotBBS.Data
 			strSql.Append("ToUser,FromUser,Title,Content,AddTime,IsRead,IsDelete");
 			strSql.Append(")");
 			strSql.Append(" values (");
-			strSql.Append("'"+model.ToUser+"',");
-			strSql.Append("'"+model.FromUser+"',");
-			strSql.Append("'"+model.Title+"',");
-			strSql.Append("'"+model.Content+"',");
+			strSql.Append("@p0,");
+			strSql.Append("@p1,");
+			strSql.Append("@p2,");
+			strSql.Append("@p3,");
 			strSql.Append("'"+model.AddTime+"',");
-			strSql.Append(""+model.IsRead+",");
-			strSql.Append(""+model.IsDelete+"");
+			strSql.Append("@p4,");
+			strSql.Append("@p5");
 			strSql.Append(")");
 
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.ToUser, model.FromUser, model.Title, model.Content, model.IsRead, model.IsDelete);
 		}
 		/// <summary>
 		/// 更新一条数据
@@ -56,14 +56,14 @@ namespace DotBBS.Data
 		{
 			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
 			strSql.Append("update DotMail set ");
-			strSql.Append("ToUser='"+model.ToUser+"',");
-			strSql.Append("FromUser='"+model.FromUser+"',");
-			strSql.Append("Title='"+model.Title+"',");
-			strSql.Append("Content='"+model.Content+"',");
-			strSql.Append("IsRead=" + model.IsRead+",");
-			strSql.Append("IsDelete=" + model.IsDelete+"");
+			strSql.Append("ToUser=@p0,");
+			strSql.Append("FromUser=@p1,");
+			strSql.Append("Title=@p2,");
+			strSql.Append("Content=@p3,");
+			strSql.Append("IsRead=@p4,");
+			strSql.Append("IsDelete=@p5");
 			strSql.Append(" where 1=1 "+where);
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.ToUser, model.FromUser, model.Title, model.Content, model.IsRead, model.IsDelete);
 		}
 		public void Update(string fieldValues, string where)
 		{

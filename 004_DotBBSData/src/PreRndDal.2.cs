@@ -20,10 +20,10 @@ namespace DotBBS.Data
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("update DotPreRnd set ");
-            strSql.Append("IsFirst=" + model.IsFirst + ",");
+            strSql.Append("IsFirst=@p0,");
             strSql.Append("CookiePre='" + EscapeQuotes(model.CookiePre) + "',");
             strSql.Append("SafeStart=" + model.SafeStart + "");
-            db.ExecuteNonQuery(strSql.ToString());
+            db.ExecuteNonQuery(strSql.ToString(), model.IsFirst);
         }
 
         public PreRnd GetModel()

@@ -40,15 +40,15 @@ namespace DotBBS.Data
             strSql.Append("'" + EscapeQuotes(model.Content) + "',");
             strSql.Append("'" + System.DateTime.Now + "',");
             strSql.Append("'" + EscapeQuotes(model.AddOn) + "',");
-            strSql.Append("" + model.IsGuest + ",");
-            strSql.Append("" + model.IsHideAddOn + ",");
-            strSql.Append("" + model.IsScoreRank + ",");
+            strSql.Append("@p0,");
+            strSql.Append("@p1,");
+            strSql.Append("@p2,");
             strSql.Append("" + model.ScoreRank + ",");
-            strSql.Append("" + model.IsMoneyRank + ",");
+            strSql.Append("@p3,");
             strSql.Append("" + model.MoneyRank + ",");
             strSql.Append("'" + model.UpdateTime + "'");
             strSql.Append(")");
-            db.ExecuteNonQuery(strSql.ToString());
+            db.ExecuteNonQuery(strSql.ToString(), model.IsGuest, model.IsHideAddOn, model.IsScoreRank, model.IsMoneyRank);
         }
 
         public void Update(Reply model)
@@ -59,15 +59,15 @@ namespace DotBBS.Data
             strSql.Append("UserID='" + EscapeQuotes(model.UserID) + "',");
             strSql.Append("Content='" + EscapeQuotes(model.Content) + "',");
             strSql.Append("AddOn='" + EscapeQuotes(model.AddOn) + "',");
-            strSql.Append("IsGuest=" + model.IsGuest + ",");
-            strSql.Append("IsHideAddOn=" + model.IsHideAddOn + ",");
-            strSql.Append("IsScoreRank=" + model.IsScoreRank + ",");
+            strSql.Append("IsGuest=@p0,");
+            strSql.Append("IsHideAddOn=@p1,");
+            strSql.Append("IsScoreRank=@p2,");
             strSql.Append("ScoreRank=" + model.ScoreRank + ",");
-            strSql.Append("IsMoneyRank=" + model.IsMoneyRank + ",");
+            strSql.Append("IsMoneyRank=@p3,");
             strSql.Append("MoneyRank=" + model.MoneyRank + ",");
             strSql.Append("UpdateTime='" + model.UpdateTime + "'");
             strSql.Append(" where ID=" + model.ID + "");
-            db.ExecuteNonQuery(strSql.ToString());
+            db.ExecuteNonQuery(strSql.ToString(), model.IsGuest, model.IsHideAddOn, model.IsScoreRank, model.IsMoneyRank);
         }
 
         public void Update(string fieldValues, string where)
@@ -75,11 +75,11 @@ namespace DotBBS.Data
             string sSet = "";
             if (fieldValues != "")
             {
-                if (fieldValues.Substring(fieldValues.Length - 1) != ",")
+                if (fieldValues.Substring(fieldValues.Length - 1) != "#")
                 {
-                    fieldValues = fieldValues + ",";
+                    fieldValues = fieldValues + "#";
                 }
-                string[] ss = fieldValues.Split(',');
+                string[] ss = fieldValues.Split('#');
                 for (int j = 0; j < ss.Length; j++)
                 {
                     if (ss[j] != "")
@@ -126,6 +126,7 @@ namespace DotBBS.Data
             Reply model = new Reply();
             if (ds.Tables[0].Rows.Count > 0)
             {
+                model.ID = ID;
                 if (ds.Tables[0].Rows[0]["TID"].ToString() != "")
                 {
                     model.TID = int.Parse(ds.Tables[0].Rows[0]["TID"].ToString());

@@ -48,10 +48,10 @@ namespace DotBBS.Data
 			strSql.Append("'"+SqlText(model.SmallClassName)+"',");
 			strSql.Append(""+model.SmallClassPos+",");
 			strSql.Append("'"+SqlText(model.Info)+"',");
-			strSql.Append(""+model.IsShow+",");
-			strSql.Append(""+model.IsLock+"");
+			strSql.Append("@p0,");
+			strSql.Append("@p1");
 			strSql.Append(")");
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.IsShow, model.IsLock);
 		}
 		/// <summary>
 		/// 更新一条数据
@@ -64,10 +64,10 @@ namespace DotBBS.Data
 			strSql.Append("SmallClassName='"+SqlText(model.SmallClassName)+"',");
 			strSql.Append("SmallClassPos="+model.SmallClassPos+",");
 			strSql.Append("Info='"+SqlText(model.Info)+"',");
-			strSql.Append("IsShow="+model.IsShow+",");
-			strSql.Append("IsLock="+model.IsLock+"");
+			strSql.Append("IsShow=@p0,");
+			strSql.Append("IsLock=@p1");
 			strSql.Append(" where SmallClassID="+model.SmallClassID+"");
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.IsShow, model.IsLock);
 		}
 
 		/// <summary>

@@ -41,25 +41,25 @@ namespace DotBBS.Data
 			strSql.Append(")");
 			strSql.Append(" values (");
 			strSql.Append(""+model.TopType+",");
-            strSql.Append("" + model.IsBest + ",");
+            strSql.Append("@p0,");
 			strSql.Append("'"+model.AddTime+"',");
 			strSql.Append(""+model.ViewCount+",");
-            strSql.Append("" + model.IsBesting + ",");
-            strSql.Append("" + model.IsDeleting + ",");
-            strSql.Append("" + model.IsWorse + ",");
+            strSql.Append("@p1,");
+            strSql.Append("@p2,");
+            strSql.Append("@p3,");
 			strSql.Append("'"+SqlText(model.UserID)+"',");
 			strSql.Append(""+model.BigClassID+",");
 			strSql.Append(""+model.SmallClassID+",");
 			strSql.Append("'"+SqlText(model.Title)+"',");
 			strSql.Append("'"+SqlText(model.Content)+"',");
-            strSql.Append("" + model.IsLocked + ",");
-            strSql.Append("" + model.IsGuest + ",");
-            strSql.Append("" + model.IsHide + ",");
-            strSql.Append("" + model.IsHideAddon + ",");
-            strSql.Append("" + model.IsReplyInMail + ",");
-            strSql.Append("" + model.IsScoreRank + ",");
+            strSql.Append("@p4,");
+            strSql.Append("@p5,");
+            strSql.Append("@p6,");
+            strSql.Append("@p7,");
+            strSql.Append("@p8,");
+            strSql.Append("@p9,");
             strSql.Append("" + model.ScoreRank + ",");
-            strSql.Append("" + model.IsMoneyRank + ",");
+            strSql.Append("@p10,");
             strSql.Append("" + model.MoneyRank + ",");
 			strSql.Append(""+model.LastReplyID+",");
 			strSql.Append("'"+model.LastReplyTime+"',");
@@ -67,7 +67,7 @@ namespace DotBBS.Data
 			strSql.Append("'"+SqlText(model.LastReplyContent)+"',");
 			strSql.Append("'"+model.UpdateTime+"'");
 			strSql.Append(")");
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.IsBest, model.IsBesting, model.IsDeleting, model.IsWorse, model.IsLocked, model.IsGuest, model.IsHide, model.IsHideAddon, model.IsReplyInMail, model.IsScoreRank, model.IsMoneyRank);
 		}
 		
 		public void Update(DotBBS.Model.Topic model)
@@ -75,25 +75,25 @@ namespace DotBBS.Data
 			StringBuilder strSql=new StringBuilder();
 			strSql.Append("update DotTopic set ");
 			strSql.Append("TopType="+model.TopType+",");
-            strSql.Append("IsBest="+model.IsBest+",");
+            strSql.Append("IsBest=@p0,");
 			strSql.Append("AddTime='"+model.AddTime+"',");
 			strSql.Append("ViewCount="+model.ViewCount+",");
-            strSql.Append("IsBesting=" + model.IsBesting + ",");
-            strSql.Append("IsDeleting=" + model.IsDeleting + ",");
-            strSql.Append("IsWorse=" + model.IsWorse + ",");
+            strSql.Append("IsBesting=@p1,");
+            strSql.Append("IsDeleting=@p2,");
+            strSql.Append("IsWorse=@p3,");
 			strSql.Append("UserID='"+SqlText(model.UserID)+"',");
 			strSql.Append("BigClassID="+model.BigClassID+",");
 			strSql.Append("SmallClassID="+model.SmallClassID+",");
 			strSql.Append("Title='"+SqlText(model.Title)+"',");
 			strSql.Append("Content='"+SqlText(model.Content)+"',");
-            strSql.Append("IsLocked=" + model.IsLocked + ",");
-            strSql.Append("IsGuest=" + model.IsGuest + ",");
-            strSql.Append("IsHide=" + model.IsHide + ",");
-            strSql.Append("IsHideAddon=" + model.IsHideAddon + ",");
-            strSql.Append("IsReplyInMail=" + model.IsReplyInMail + ",");
-            strSql.Append("IsScoreRank=" + model.IsScoreRank + ",");
+            strSql.Append("IsLocked=@p4,");
+            strSql.Append("IsGuest=@p5,");
+            strSql.Append("IsHide=@p6,");
+            strSql.Append("IsHideAddon=@p7,");
+            strSql.Append("IsReplyInMail=@p8,");
+            strSql.Append("IsScoreRank=@p9,");
             strSql.Append("ScoreRank=" + model.ScoreRank + ",");
-            strSql.Append("IsMoneyRank=" + model.IsMoneyRank + ",");
+            strSql.Append("IsMoneyRank=@p10,");
             strSql.Append("MoneyRank=" + model.MoneyRank + ",");
             strSql.Append("LastReplyID=" + model.LastReplyID + ",");
 			strSql.Append("LastReplyTime='"+model.LastReplyTime+"',");
@@ -101,7 +101,7 @@ namespace DotBBS.Data
             strSql.Append("LastReplyContent='" + SqlText(model.LastReplyContent) + "',");
 			strSql.Append("UpdateTime='"+model.UpdateTime+"'");
 			strSql.Append(" where ID="+model.ID+"");
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.IsBest, model.IsBesting, model.IsDeleting, model.IsWorse, model.IsLocked, model.IsGuest, model.IsHide, model.IsHideAddon, model.IsReplyInMail, model.IsScoreRank, model.IsMoneyRank);
 		}
 		
 		/// <summary>

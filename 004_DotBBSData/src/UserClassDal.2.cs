@@ -28,11 +28,11 @@ namespace DotBBS.Data
 			strSql.Append("ucName,IsDefault");
 			strSql.Append(")");
 			strSql.Append(" values (");
-			strSql.Append("'"+model.ucName+"',");
-			strSql.Append(""+model.IsDefault+"");
+			strSql.Append("@p0,");
+			strSql.Append("@p1");
 			strSql.Append(")");
 			
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.ucName, model.IsDefault);
 		}
 		/// <summary>
 		/// 更新一条数据
@@ -41,10 +41,10 @@ namespace DotBBS.Data
 		{
 			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
 			strSql.Append("update DotUserClass set ");
-            strSql.Append("ucName='" + model.ucName + "',");
-			strSql.Append("IsDefault="+model.IsDefault+"");
+            strSql.Append("ucName=@p0,");
+			strSql.Append("IsDefault=@p1");
 			strSql.Append(" where ucID="+model.ucID+"");
-			db.ExecuteNonQuery(strSql.ToString());
+			db.ExecuteNonQuery(strSql.ToString(), model.ucName, model.IsDefault);
 		}
 
 		/// <summary>
