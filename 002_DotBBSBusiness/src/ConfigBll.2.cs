@@ -60,6 +60,7 @@ namespace DotBBS.Business
         public void Delete(string strWhere)
         {
            dal.Delete(strWhere);
+            CacheUtil.Remove("DotBBS_site_config");
         }
 
 

@@ -16,6 +16,7 @@ namespace DotBBS.Business
         public void Update(MaxOnline model)
         {
             dal.Update(model);
+            CacheUtil.Remove("DotBBS_MaxOnline");
         }
 
         public MaxOnline GetModel()

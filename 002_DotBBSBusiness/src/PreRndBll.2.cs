@@ -51,7 +51,7 @@ namespace DotBBS.Business
             if (GetModel().IsFirst)
             {
                 PreRnd PRANd = new PreRnd();
-                PRANd.IsFirst = true;
+                PRANd.IsFirst = false;
                 PRANd.CookiePre = CommUtil.GenRndString(6);
                 int intRnd = int.Parse(CommUtil.GenRndNum(1));
                 PRANd.SafeStart =intRnd;

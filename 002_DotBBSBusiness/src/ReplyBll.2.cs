@@ -134,18 +134,20 @@ namespace DotBBS.Business
             int res = 0;
 
             string where = "";
+            //SQL Server 的日期部分不加引号, Access 为 'd'
+            string d = DotConfig.GetAppSettingsValue("DBType").Trim() == "2" ? "d" : "'d'";
 
             if (p == "today")
             {
-                where = "and datediff('d',AddTime,'" + DateTime.Now + "')=0";
+                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')=0";
             }
             if (p == "yesterday")
             {
-                where = "and datediff('d',AddTime,'" + DateTime.Now + "')=1";
+                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')=1";
             }
             if (p == "week")
             {
-                where = "and datediff('d',AddTime,'" + DateTime.Now + "')<=7";
+                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')<=7";
             }
             if (p == "all")
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
+using System.Web;
 using DotBBS.Common;
 using DotBBS.Model;
 using DotBBS.Data;
@@ -61,6 +62,9 @@ namespace DotBBS.Business
 		/// </summary>
         public void Update(SmallClass model)
         {
+            //清空版块原属分类的缓存
+            CacheUtil.Remove("DotBBS_SmallClass_BC_" + dal.GetModel(model.SmallClassID).BigClassID);
+
             dal.Update(model);
 
             CacheUtil.Remove("DotBBS_SmallClass_BC_" + model.BigClassID);
@@ -106,7 +110,7 @@ namespace DotBBS.Business
             dal.DeleteByBigClass(ID);
 
             CacheUtil.Remove("DotBBS_SmallClass_BC_" + ID);
-
+            CacheUtil.RemoveByRegexp("DotBBS_SmallClass_SC_.?");
         }
 
 		#endregion
@@ -179,7 +183,8 @@ namespace DotBBS.Business
                 {
                     //判断当前版块中有没有24小时内的新的回复过的主题
                     TopicBll ts = new TopicBll();
-                    object scalar = ts.Scalar("ID", "and SmallClassID=" + smallClassID + " and datediff('d',LastReplyTime,'" + System.DateTime.Now + "')=0  and isDeleting=false");
+                    bool isSql = DotConfig.GetAppSettingsValue("DBType").Trim() == "2";
+                    object scalar = ts.Scalar("ID", "and SmallClassID=" + smallClassID + " and datediff(" + (isSql ? "d" : "'d'") + ",LastReplyTime,'" + System.DateTime.Now + "')=0  and isDeleting=" + (isSql ? "0" : "false"));
                     if (scalar != null)
                     {
                         strReturnState = "board_state_img_new";
@@ -310,7 +315,7 @@ namespace DotBBS.Business
                 return bm;
             }
 
-            IList<User> l = new UserBll().GetList("UserID,NickName", "and SmallClassIDs like '%" + boardID + ",%' and userType<>'User'");
+            IList<User> l = new UserBll().GetList("UserID,NickName", "and (SmallClassIDs like '" + boardID + ",%' or SmallClassIDs like '%," + boardID + ",%') and userType<>'User'");
             if (l != null && l.Count > 0)
             {
                 string userID;
@@ -319,7 +324,7 @@ namespace DotBBS.Business
                     userID = u.UserID;
                     if (u.NickName.Trim() != "")
                     {
-                        bm += "<a href=\"UserInfo.aspx?UserID=" + userID + "\" style=\"color:#333333;\" target=\"_blank\">" + u.NickName + "</a>,";
+                        bm += "<a href=\"UserInfo.aspx?UserID=" + userID + "\" style=\"color:#333333;\" target=\"_blank\">" + HttpUtility.HtmlEncode(u.NickName) + "</a>,";
                     }
                     else
                     {
@@ -364,14 +369,14 @@ namespace DotBBS.Business
                 return bm;
             }
 
-            Topic topic = new TopicBll().GetModel("1", "and SmallClassID=" + boardID + " and isDeleting=false order by ID desc");
+            Topic topic = new TopicBll().GetModel("1", "and SmallClassID=" + boardID + " and isDeleting=" + (DotConfig.GetAppSettingsValue("DBType").Trim() == "2" ? "0" : "false") + " order by ID desc");
             if (topic != null)
             {
                 string userID = topic.UserID;
                 if (topic.LastReplyUserID != "no")
                     userID = topic.LastReplyUserID;
 
-                string title = topic.Title;
+                string title = HttpUtility.HtmlEncode(topic.Title);
                 if (topic.LastReplyContent != "no")
                 {
                     string replyNoHtml = CommUtil.GetSpeStr(CommUtil.NoHTML(UBB.NoIcon(UBB.CharDecode(topic.LastReplyContent))), 12, true);

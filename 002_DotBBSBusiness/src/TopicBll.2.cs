@@ -56,7 +56,7 @@ namespace DotBBS.Business
             CacheUtil.RemoveByRegexp("DotBBS_BoardLastPost_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardTopicCount_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardReplyCount_SC_.?");
-          
+            CacheUtil.RemoveByRegexp("DotBBS_BoardState_SC_.?");
         }
 
 
@@ -71,6 +71,7 @@ namespace DotBBS.Business
             CacheUtil.RemoveByRegexp("DotBBS_BoardLastPost_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardTopicCount_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardReplyCount_SC_.?");
+            CacheUtil.RemoveByRegexp("DotBBS_BoardState_SC_.?");
         }
 
 
@@ -84,7 +85,7 @@ namespace DotBBS.Business
             CacheUtil.RemoveByRegexp("DotBBS_BoardLastPost_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardTopicCount_SC_.?");
             CacheUtil.RemoveByRegexp("DotBBS_BoardReplyCount_SC_.?");
-           
+            CacheUtil.RemoveByRegexp("DotBBS_BoardState_SC_.?");
         }
 
 
@@ -206,20 +207,24 @@ namespace DotBBS.Business
         {
             int res = 0;
             string where = "";
+            //SQL Server 的日期部分不加引号, 位字段写 0; Access 为 'd' 与 false
+            bool isSql = DotConfig.GetAppSettingsValue("DBType").Trim() == "2";
+            string d = isSql ? "d" : "'d'";
+            string no = isSql ? "0" : "false";
 
             if (p == "today")
             {
-                where = "and datediff('d',AddTime,'" + DateTime.Now + "')=0 and isDeleting=false";
+                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')=0 and isDeleting=" + no;
             }
 
             if (p == "yesterday")
             {
-                where = "and datediff('d',AddTime,'" + DateTime.Now + "')=1 and isDeleting=false";
+                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')=1 and isDeleting=" + no;
             }
 
             if (p == "week")
             {
-                where = "and datediff('d',AddTime,'" + DateTime.Now + "')<=7 and isDeleting=false";
+                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')<=7 and isDeleting=" + no;
             }
 
             if (p == "all")
