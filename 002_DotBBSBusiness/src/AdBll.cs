@@ -91,7 +91,7 @@ namespace DotBBS.Business
             {
                 CacheUtil.Insert(key, dal.GetModel(where), DotConstType.EXPIRATION);
             }
-            m = CacheUtil.Read(key) as Ad;
+            m = cacheKey != "" ? CacheUtil.Read(key) as Ad : dal.GetModel(where);
 
             return m;
         }

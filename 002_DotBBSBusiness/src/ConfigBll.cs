@@ -38,6 +38,8 @@ namespace DotBBS.Business
         {
 
             dal.Delete(strWhere);
+
+            CacheUtil.Remove("DotBBS_site_config");
         }
 
         public Config GetModel()

@@ -324,7 +324,7 @@ namespace DotBBS.Business
                     lastPostUserID = m.LastReplyUserID;
                 }
 
-                string lastPostContent = m.Title;
+                string lastPostContent = HttpUtility.HtmlEncode(m.Title);
                 if (m.LastReplyContent != "no")
                 {
                     string ChkstrContent = CommUtil.GetSpeStr(CommUtil.NoHTML(UBB.NoIcon(UBB.CharDecode(m.LastReplyContent))), 12, true);

@@ -126,7 +126,9 @@ namespace DotBBS.Tests
 
             int old = AddTopic(board, "FigJobOld", DateTime.Now.AddDays(-3));
             int last = AddTopic(board, "FigJobLast", DateTime.Now.AddDays(-1), 0, "carl", "[em|face|1.gif/]a reply that is long<br/>");
-            AddTopic(other, "FigJobElse", DateTime.Now);
+            int elsewhere = AddTopic(other, "FigJob <Else> & co", DateTime.Now);
+            // with no reply the title is shown, as text
+            Assert.StartsWith("<a href=\"ShowTopic.aspx?ID=" + elsewhere + "\" target=\"_blank\">FigJob &lt;Else&gt; &amp; co</a> <br/>", SmallClassBll.GetBoardLastPost(other.ToString()));
             AddReply(old, "FigJobR1", "r1");
             AddReply(last, "FigJobR2", "r2");
             AddReply(last, "FigJobR3", "r3");
