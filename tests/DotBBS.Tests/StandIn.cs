@@ -39,7 +39,7 @@ namespace DotBBS.Tests
                 catch (SocketException) { }
             }
             server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --schema \"{2}\"",
-                Path.Combine(root, "stubs/SqlServerStandIn/bin/Debug/net48/SqlServerStandIn.exe"), port, Path.Combine(root, "004_DotBBSData/DotBBS.sql")))
+                Path.Combine(root, "stubs/SqlServerStandIn/bin/Debug/net48/SqlServerStandIn.exe"), port, Path.Combine(root, "DotBBS.Data/DotBBS.sql")))
             { UseShellExecute = false, RedirectStandardOutput = true });
             string line;
             while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("listening")) { }
