@@ -128,7 +128,7 @@ namespace DotBBS.Data
             strSql.Append("select  ");
             strSql.Append(" [ID],[AdName],[AdType],[AdText],[AdPic],[AdUrl],[UpdateTime] ");
             strSql.Append(" from DotAd ");
-            strSql.Append(" where 1=1 " + @where);
+            strSql.Append(" where 1=1 " + where);
             DotBBS.Model.Ad model = new DotBBS.Model.Ad();
             DataSet ds = db.GetDataSet(strSql.ToString());
             if (ds.Tables[0].Rows.Count > 0)

@@ -1,6 +1,6 @@
 -- Forum database schema for SQL Server (DBType=2 in web.config).
 -- Run once on an empty database, as one batch (no GO lines needed).
--- Column names and types follow what the Dal classes in src/ read and write:
+-- Column names and types follow what the Dal classes in DotBBS.Data read and write:
 -- keys are int identity; flags bit; times datetime; text compared with '=' is
 -- nvarchar, free-length text is ntext. Columns that the Dal parses without
 -- checking for empty are NOT NULL with a default; so are all int, bit and

@@ -60,7 +60,7 @@ namespace DotBBS.Data
             strSql.Append("LevelName='" + EscapeLiteral(model.LevelName) + "',");
             strSql.Append("ScoreArea='" + EscapeLiteral(model.ScoreArea) + "',");
             strSql.Append("Img='" + EscapeLiteral(model.Img) + "'");
-            strSql.Append(" where 1=1 " + @where);
+            strSql.Append(" where 1=1 " + where);
             db.ExecuteNonQuery(strSql.ToString());
         }
 
@@ -72,21 +72,21 @@ namespace DotBBS.Data
 
             StringBuilder strSql = new StringBuilder();
             strSql.Append("delete from DotLevelImg ");
-            strSql.Append(" where 1=1 " + @where);
+            strSql.Append(" where 1=1 " + where);
             db.ExecuteNonQuery(strSql.ToString());
         }
 
         /// <summary>
         /// 得到一个对象实体
         /// </summary>
-        public DotBBS.Model.LevelImg GetModel(string @where)
+        public DotBBS.Model.LevelImg GetModel(string where)
         {
 
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select  ");
             strSql.Append(" * ");
             strSql.Append(" from DotLevelImg ");
-            strSql.Append(" where 1=1 " + @where);
+            strSql.Append(" where 1=1 " + where);
             DotBBS.Model.LevelImg model = new DotBBS.Model.LevelImg();
             DataSet ds = db.GetDataSet(strSql.ToString());
             if (ds.Tables[0].Rows.Count > 0)

@@ -124,14 +124,14 @@ namespace DotBBS.Data
                 {
                     fieldValues = fieldValues + "#";
                 }
-                string[] temp = fieldValues.Split('#');
-                for (int i = 0; i < temp.Length; i++)
+                string[] arrFieldValue = fieldValues.Split('#');
+                for (int i = 0; i < arrFieldValue.Length; i++)
                 {
-                    if (temp[i] != "")
+                    if (arrFieldValue[i] != "")
                     {
-                        string fildName = temp[i].Split('|')[0];//列名
-                        string fildValue = temp[i].Split('|')[1];//值
-                        sqlEx = sqlEx + fildName + "=" + fildValue + ",";//组成update sql
+                        string fieldName = arrFieldValue[i].Split('|')[0];//列名
+                        string fieldValue = arrFieldValue[i].Split('|')[1];//值
+                        sqlEx = sqlEx + fieldName + "=" + fieldValue + ",";//组成update sql
                     }
                 }
             }

@@ -44,13 +44,13 @@ namespace DotBBS.Data
             strSql.Append("'" + SqlText(model.Content) + "',");
             strSql.Append("'" + System.DateTime.Now + "',");
             strSql.Append("'" + SqlText(model.AddOn) + "',");
-            if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Sqlserver启用下代码
+            if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Access启用下代码
             {
                 strSql.Append("" + model.IsGuest + ",");
                 strSql.Append("" + model.IsHideAddOn + ",");
                 strSql.Append("" + model.IsScoreRank + ",");
             }
-            else //Access启用下代码
+            else //Sqlserver启用下代码
             {
                 if (model.IsGuest)
                 {
@@ -78,11 +78,11 @@ namespace DotBBS.Data
                 }
             }
             strSql.Append("" + model.ScoreRank + ",");
-            if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Sqlserver启用下代码
+            if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Access启用下代码
             {
                 strSql.Append("" + model.IsMoneyRank + ",");
             }
-            else //Access启用下代码
+            else //Sqlserver启用下代码
             {
                 if (model.IsMoneyRank)
                 {
@@ -110,13 +110,13 @@ namespace DotBBS.Data
             strSql.Append("UserID='" + SqlText(model.UserID) + "',");
 			strSql.Append("Content='"+SqlText(model.Content)+"',");
 			strSql.Append("AddOn='"+SqlText(model.AddOn)+"',");
-			if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Sqlserver启用下代码
+			if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Access启用下代码
 			{
 				strSql.Append("IsGuest=" + model.IsGuest + ",");
 				strSql.Append("IsHideAddOn=" + model.IsHideAddOn + ",");
 				strSql.Append("IsScoreRank=" + model.IsScoreRank + ",");
 			}
-			else //Access启用下代码
+			else //Sqlserver启用下代码
 			{
                 if (model.IsGuest)
 				{
@@ -144,11 +144,11 @@ namespace DotBBS.Data
 				}
 			}
 			strSql.Append("ScoreRank="+model.ScoreRank+",");
-			if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Sqlserver启用下代码
+			if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Access启用下代码
 			{
 				strSql.Append("IsMoneyRank=" + model.IsMoneyRank + ",");
 			}
-			else //Access启用下代码
+			else //Sqlserver启用下代码
 			{
                 if (model.IsMoneyRank)
 				{

@@ -44,12 +44,12 @@ namespace DotBBS.Data
 			strSql.Append("'"+SqlText(model.SmallClassName)+"',");
 			strSql.Append(""+model.SmallClassPos+",");
 			strSql.Append("'"+SqlText(model.Info)+"',");
-			if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Sqlserver启用下代码
+			if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Access启用下代码
 			{
 				strSql.Append("" + model.IsShow + ",");
 				strSql.Append("" + model.IsLock + ",");
 			}
-			else //Access启用下代码
+			else //Sqlserver启用下代码
 			{
                 if (model.IsShow)
 				{
@@ -83,12 +83,12 @@ namespace DotBBS.Data
 			strSql.Append("SmallClassName='"+SqlText(model.SmallClassName)+"',");
 			strSql.Append("SmallClassPos="+model.SmallClassPos+",");
 			strSql.Append("Info='"+SqlText(model.Info)+"',");
-			if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Sqlserver启用下代码
+			if (DotConfig.GetAppSettingsValue("DBType").Trim() == "1") //Access启用下代码
 			{
 				strSql.Append("IsShow=" + model.IsShow + ",");
 				strSql.Append("IsLock=" + model.IsLock + ",");
 			}
-			else //Access启用下代码
+			else //Sqlserver启用下代码
 			{
                 if (model.IsShow)
 				{

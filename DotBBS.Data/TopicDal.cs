@@ -251,23 +251,23 @@ namespace DotBBS.Data
         /// </summary>
         public void Update(string fieldValues, string where)
         {
-            string field_Value = "";
+            string set = "";
             if (fieldValues != "")
             {
                 if (fieldValues.Substring(fieldValues.Length - 1) != "#")
                     fieldValues += "#";
-                string[] Arr = fieldValues.Split('#');
-                for (int i = 0; i < Arr.Length; i++)
+                string[] arrFieldValue = fieldValues.Split('#');
+                for (int i = 0; i < arrFieldValue.Length; i++)
                 {
-                    if (Arr[i] != "")
-                        field_Value += Arr[i].Split('|')[0] + "=" + Arr[i].Split('|')[1] + ",";
+                    if (arrFieldValue[i] != "")
+                        set += arrFieldValue[i].Split('|')[0] + "=" + arrFieldValue[i].Split('|')[1] + ",";
                 }
             }
-            if (field_Value != "")
-                field_Value = field_Value.Substring(0, field_Value.Length - 1);
+            if (set != "")
+                set = set.Substring(0, set.Length - 1);
             StringBuilder strSql = new StringBuilder();
             strSql.Append("update [DotTopic] set ");
-            strSql.Append(field_Value);
+            strSql.Append(set);
             strSql.Append(" where 1>0 " + where);
             db.ExecuteNonQuery(strSql.ToString());
         }
@@ -500,13 +500,13 @@ namespace DotBBS.Data
         /// </summary>
         public DotBBS.Model.Topic GetModel(string top, string where)
         {
-            string topNum = "";
+            string topString = "";
             if (top != "")
             {
-                topNum = "top " + top;
+                topString = "top " + top;
             }
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("select " + topNum );
+            strSql.Append("select " + topString );
             strSql.Append(" * ");
             strSql.Append(" from DotTopic ");
             strSql.Append(" where 1=1 " + where);
@@ -615,9 +615,7 @@ namespace DotBBS.Data
         /// <param name="where">条件</param>
         public object Scalar(string field,string where)
         {
-            string sql = "";
-            sql = "select " + field + " from [DotTopic] where 1>0 " + where;
-            return db.ExecuteScalar(sql);
+            return db.ExecuteScalar("select " + field + " from [DotTopic] where 1>0 " + where);
         }
 
         /// <summary>
@@ -639,13 +637,13 @@ namespace DotBBS.Data
         /// <param name="where">条件</param>
         public IList<string> GetFieldValues(string topNum,string fields, string where)
         {
-            string sqlWhere = "";
+            string topString = "";
             if (topNum != "")
             {
-                sqlWhere = "top " + topNum + " ";
+                topString = "top " + topNum + " ";
             }
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("select " + sqlWhere + " " + fields + " from [DotTopic] where 1>0 " + where);
+            strSql.Append("select " + topString + " " + fields + " from [DotTopic] where 1>0 " + where);
             return db.GetList(strSql.ToString());
         }
         /// <summary>
@@ -669,13 +667,13 @@ namespace DotBBS.Data
         /// <param name="where">条件</param>
         public DataSet GetList(string topNum, string fields, string where)
 		{
-            string sqlWhere = "";
+            string topString = "";
             if (topNum != "")
             {
-                sqlWhere = "top " + topNum + " ";
+                topString = "top " + topNum + " ";
             }
 			StringBuilder strSql=new StringBuilder();
-			strSql.Append("select " + sqlWhere + " " + fields);
+			strSql.Append("select " + topString + " " + fields);
             strSql.Append(" FROM [DotTopic] where 1 > 0 " + where);
 			return db.GetDataSet(strSql.ToString());
 		}

@@ -196,14 +196,14 @@ namespace DotBBS.Data
 				{
 					fieldValues=fieldValues+"#";
 				}
-				string[] fieldValue=fieldValues.Split(new char[] {'#'});
-				for(int i=0;i<fieldValue.Length;i++)
+				string[] arrFieldValue=fieldValues.Split(new char[] {'#'});
+				for(int i=0;i<arrFieldValue.Length;i++)
 				{
-					if(fieldValue[i]!="" && fieldValue[i].IndexOf("|")>-1)
+					if(arrFieldValue[i]!="" && arrFieldValue[i].IndexOf("|")>-1)
 					{
-						if(fieldValue[i].Split(new char[] {'|'}).Length==2)
+						if(arrFieldValue[i].Split(new char[] {'|'}).Length==2)
 						{
-							strFields=strFields+fieldValue[i].Split(new char[] {'|'})[0]+"="+fieldValue[i].Split(new char[] {'|'})[1]+",";
+							strFields=strFields+arrFieldValue[i].Split(new char[] {'|'})[0]+"="+arrFieldValue[i].Split(new char[] {'|'})[1]+",";
 						}
 					}
 				}

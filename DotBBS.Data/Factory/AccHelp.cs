@@ -207,7 +207,7 @@ namespace DotBBS.Data.Factory
                     order = "asc";
                     orderReverse = "desc";
                 }
-                int totalPage = totalRecord % pageSize == 0 ? (totalRecord / pageSize) : CommUtil.GetInt((totalRecord / pageSize)) + 1;
+                int totalPage = totalRecord % pageSize == 0 ? (totalRecord / pageSize) : totalRecord / pageSize + 1;
                 //pageIndex 第一页时
                 if (pageIndex <= 1)
                 {
@@ -224,8 +224,7 @@ namespace DotBBS.Data.Factory
                 {
                     pageCmdText = "select * from (select top " + pageSize + " * from (select top " + (pageIndex) * pageSize + " " + fields + " from " + tableName + " where 1 > 0 " + conditions + " order by " + orderField + " " + order + ")table1 order by " + orderField + " " + orderReverse + ")table2 order by " + orderField + " " + order;
                 }
-                DataTable dt = GetDataTable(pageCmdText);
-                return dt;
+                return GetDataTable(pageCmdText);
             }
             catch (Exception ex)
             {

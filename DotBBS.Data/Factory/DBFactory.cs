@@ -27,9 +27,9 @@ namespace DotBBS.Data.Factory
                         break;
                 }
                 //实例化具体的数据访问类
-                string typeValue = dllName + "." + className;
-                object objDal = Assembly.Load(dllName).CreateInstance(typeValue);
-                CacheUtil.Insert("DotBBS_dbInstance", objDal, 864000d);
+                string typeName = dllName + "." + className;
+                object dbInstance = Assembly.Load(dllName).CreateInstance(typeName);
+                CacheUtil.Insert("DotBBS_dbInstance", dbInstance, 864000d);
             }
             return (IDBHelp)CacheUtil.Read("DotBBS_dbInstance");
         }

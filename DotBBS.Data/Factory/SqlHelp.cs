@@ -214,44 +214,43 @@ namespace DotBBS.Data.Factory
             string strSql = "";
             try
             {
-                int iAll = 0;
+                int totalRecord = 0;
                 object obj = ExecuteScalar("select count(1) from " + tableName + " where 1 > 0 " + conditions + "");
-                if (obj != null) { iAll = int.Parse(obj.ToString()); }
+                if (obj != null) { totalRecord = int.Parse(obj.ToString()); }
 
-                int i_PageOver = (iAll % pageSize == 0) ? pageSize : iAll % pageSize;
+                int lastPageRecordCount = (totalRecord % pageSize == 0) ? pageSize : totalRecord % pageSize;
 
-                string orderASC = "";
-                string orderDESC = "";
+                string order = "";
+                string orderReverse = "";
                 if (isDesc)
                 {
-                    orderASC = "desc";
-                    orderDESC = "asc";
+                    order = "desc";
+                    orderReverse = "asc";
                 }
                 else
                 {
-                    orderASC = "asc";
-                    orderDESC = "desc";
+                    order = "asc";
+                    orderReverse = "desc";
                 }
-                int i_AllPage = (iAll % pageSize == 0 ? iAll / pageSize : (CommUtil.GetInt(iAll / pageSize) + 1));
+                int totalPage = (totalRecord % pageSize == 0 ? totalRecord / pageSize : (totalRecord / pageSize + 1));
 
                 if (pageIndex <= 1)
                 {
                     strSql = @"select top " + pageSize + " " + fields + " from " + tableName + " where 1 > 0 " + conditions
-                        + " order by " + orderField + " " + orderASC;
+                        + " order by " + orderField + " " + order;
                 }
-                else if (pageIndex >= i_AllPage)
+                else if (pageIndex >= totalPage)
                 {
-                    strSql = @"select * from (select top " + i_PageOver + " " + fields + " from " + tableName + @" where 1 > 0 " + conditions
-                        + @" order by " + orderField + " " + orderDESC
-                        + @")table1 order by " + orderField + " " + orderASC;
+                    strSql = @"select * from (select top " + lastPageRecordCount + " " + fields + " from " + tableName + @" where 1 > 0 " + conditions
+                        + @" order by " + orderField + " " + orderReverse
+                        + @")table1 order by " + orderField + " " + order;
                 }
                 else
                 {
                     strSql = @"select * from (select top " + pageSize + @" * from (select top " + (pageIndex * pageSize) + " " + fields + " from " + tableName + @" where 1 > 0 " + conditions
-                        + @" order by " + orderField + " " + orderASC + @")table1 order by " + orderField + " " + orderDESC + @")table2 order by " + orderField + " " + orderASC + @" ";
+                        + @" order by " + orderField + " " + order + @")table1 order by " + orderField + " " + orderReverse + @")table2 order by " + orderField + " " + order + @" ";
                 }
-                DataTable dt = GetDataTable(strSql);
-                return dt;
+                return GetDataTable(strSql);
             }
             catch (Exception ex)
             {

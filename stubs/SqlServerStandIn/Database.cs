@@ -231,7 +231,7 @@ namespace SqlServerStandIn
         public override int Compare(string a, string b)
         {
             DateTime x, y;
-            bool stored = a.Length == 23 && b.Length == 23 && a[4] == '-' && b[4] == '-';
+            bool stored = a.Length == Database.DateFormat.Length && b.Length == Database.DateFormat.Length && a[4] == '-' && b[4] == '-';
             if (!stored && Database.TryParseDate(a, out x) && Database.TryParseDate(b, out y))
                 return DateTime.Compare(x, y);
             return string.CompareOrdinal(a, b);

@@ -22,7 +22,7 @@ namespace DotBBS.Tests
             return dt.Rows.Cast<DataRow>().Select(r => r[name].ToString()).ToArray();
         }
 
-        // ---- 1. private mail ----
+        // ---- private mail ----
 
         [Fact]
         public void MailSendReadDelete()
@@ -57,7 +57,7 @@ namespace DotBBS.Tests
             Assert.Equal(2, bll.GetRecordCount(mine));
         }
 
-        // ---- 2. friends ----
+        // ---- friends ----
 
         [Fact]
         public void FriendAddUpdateDelete()
@@ -112,7 +112,7 @@ namespace DotBBS.Tests
             Assert.Equal(new[] { "sitepage_5" }, page(9, false));
         }
 
-        // ---- 3. announcements ----
+        // ---- announcements ----
 
         [Fact]
         public void AnnounceListIsCachedUntilChanged()
@@ -152,7 +152,7 @@ namespace DotBBS.Tests
             Assert.Equal(new[] { "siteann 3", "siteann two", "siteann 1" }, bll.GetList("3", mine).Select(a => a.Title));
         }
 
-        // ---- 4. ads ----
+        // ---- ads ----
 
         [Fact]
         public void AdCachedByKeyUntilChanged()
@@ -192,7 +192,7 @@ namespace DotBBS.Tests
             Assert.Equal(3, bll.GetRecordCount(mine));
         }
 
-        // ---- 5. links ----
+        // ---- links ----
 
         [Fact]
         public void LinkListsAndCache()
@@ -233,7 +233,7 @@ namespace DotBBS.Tests
             Assert.Equal(2, bll.GetRecordCount(mine));
         }
 
-        // ---- 6. levels by score ----
+        // ---- levels by score ----
 
         [Fact]
         public void LevelImgPicksRangeOfScore()
@@ -263,7 +263,7 @@ namespace DotBBS.Tests
             Assert.Equal("", LevelImgBll.GetLevelImg(910150));
         }
 
-        // ---- 7. user classes ----
+        // ---- user classes ----
 
         [Fact]
         public void UserClassItemsNameScores()
@@ -313,7 +313,7 @@ namespace DotBBS.Tests
             Assert.Empty(classes.GetList(" and ucName like 'siteuc_%'"));
         }
 
-        // ---- 8. site settings ----
+        // ---- site settings ----
 
         [Fact]
         public void ConfigUpdateShowsInNextRead()
@@ -354,7 +354,7 @@ namespace DotBBS.Tests
             Assert.StartsWith("Powered By", ConfigBll.DotBBS_Power);
         }
 
-        // ---- 9. who is online ----
+        // ---- who is online ----
 
         [Fact]
         public void CountOnlineRecordsGuestsAndUsersOnce()
