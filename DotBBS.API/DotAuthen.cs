@@ -33,10 +33,10 @@ namespace DotBBS.API
             newEntity.Score = cnfEntity.RegPayScore;
             newEntity.DotMoney = cnfEntity.RegPayMoney;
             newEntity.UserType = "User";
-            UserBll StudyDal = new UserBll();
+            UserBll userBll = new UserBll();
             try
             {
-                StudyDal.Add(newEntity);
+                userBll.Add(newEntity);
                 DotSession.Add("DotBBS_User", UserID);
             }
             catch (Exception err)
@@ -57,8 +57,8 @@ namespace DotBBS.API
             {
                 throw new ArgumentException("Item");
             }
-            UserBll StudyDal = new UserBll();
-            return StudyDal.Exists("and " + Item + "='" + SqlEscape(ItemValue) + "'");
+            UserBll userBll = new UserBll();
+            return userBll.Exists("and " + Item + "='" + SqlEscape(ItemValue) + "'");
         }
         /// <summary>
         /// 功能:用户登录
@@ -71,12 +71,12 @@ namespace DotBBS.API
             bool Exist;
             ConfigBll Bll = new ConfigBll();
             Config cnfEntity = Bll.GetModel();
-            UserBll StudyDal = new UserBll();
-            if (StudyDal.Exists("and UserID='" + SqlEscape(UserID) + "' and UserPass='" + SqlEscape(CommUtil.DotEnCrypt(UserPass, PreRndBll.GetModel().SafeStart)) + "'"))
+            UserBll userBll = new UserBll();
+            if (userBll.Exists("and UserID='" + SqlEscape(UserID) + "' and UserPass='" + SqlEscape(CommUtil.DotEnCrypt(UserPass, PreRndBll.GetModel().SafeStart)) + "'"))
             {
                 Exist = true;
                 DotSession.Add("DotBBS_User", UserID);
-                StudyDal.Update("LastDate|'" + System.DateTime.Now.ToString() + "'#LastIP|'" + SqlEscape(CommUtil.GetClientIP()) + "'#LogTimes|LogTimes+1#Score|Score+" + cnfEntity.LoginPayScore + "#DotMoney|DotMoney+" + cnfEntity.LoginPayMoney + "", "and UserID='" + SqlEscape(UserID) + "'");
+                userBll.Update("LastDate|'" + System.DateTime.Now.ToString() + "'#LastIP|'" + SqlEscape(CommUtil.GetClientIP()) + "'#LogTimes|LogTimes+1#Score|Score+" + cnfEntity.LoginPayScore + "#DotMoney|DotMoney+" + cnfEntity.LoginPayMoney + "", "and UserID='" + SqlEscape(UserID) + "'");
             }
             else
             {
@@ -99,17 +99,16 @@ namespace DotBBS.API
         /// <returns>是否成功</returns>
         public static bool Delete(string UserID)
         {
-            bool Success = true;
             try
             {
-                UserBll StudyDal = new UserBll();
-                StudyDal.Delete("and UserID='" + SqlEscape(UserID) + "'");
+                UserBll userBll = new UserBll();
+                userBll.Delete("and UserID='" + SqlEscape(UserID) + "'");
             }
             catch 
             {
                 return false;
             } 
-            return Success;
+            return true;
         }
         /// <summary>
         /// 功能:修改密码
@@ -119,17 +118,16 @@ namespace DotBBS.API
         /// <returns>是否成功</returns>
         public static bool ChangeUserPass(string UserID, string NewPassword)
         {
-            bool Success = true;
             try
             {
-                UserBll StudyDal = new UserBll();
-                StudyDal.Update("UserPass|'" + CommUtil.DotEnCrypt(NewPassword, PreRndBll.GetModel().SafeStart) + "'", "and UserID='" + SqlEscape(UserID) + "'");
+                UserBll userBll = new UserBll();
+                userBll.Update("UserPass|'" + CommUtil.DotEnCrypt(NewPassword, PreRndBll.GetModel().SafeStart) + "'", "and UserID='" + SqlEscape(UserID) + "'");
             }
             catch
             {
                 return false;
             }
-            return Success;
+            return true;
         }
         /// <summary>
         /// 功能:转义SQL字符串中的单引号

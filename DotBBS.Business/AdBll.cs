@@ -86,14 +86,11 @@ namespace DotBBS.Business
         public Ad GetModel(string where,string cacheKey)
         {
             string key = "DotBBS_Ad_" + cacheKey;
-            Ad m = null;
             if (cacheKey != "" && !CacheUtil.IsExist(key))
             {
                 CacheUtil.Insert(key, dal.GetModel(where), DotConstType.EXPIRATION);
             }
-            m = cacheKey != "" ? CacheUtil.Read(key) as Ad : dal.GetModel(where);
-
-            return m;
+            return cacheKey != "" ? CacheUtil.Read(key) as Ad : dal.GetModel(where);
         }
 
         /// <summary>

@@ -73,7 +73,7 @@ namespace DotBBS.Business
         /// </summary>
         public static string GetLevelImg(int Score)
         {
-            string grimg = "";    //排名头衔图片地址
+            string levelImg = "";    //排名头衔图片地址
 
             LevelImgBll imgBll = new LevelImgBll();
             IList<LevelImg> list = imgBll.GetList("");
@@ -92,14 +92,14 @@ namespace DotBBS.Business
 
                        if (minscores <= Score && maxscores >= Score)
                        {
-                           grimg = img.Img;
+                           levelImg = img.Img;
                            break;
                        }
                    }
                 }
             }
 
-            return grimg;
+            return levelImg;
         }
     }
 }

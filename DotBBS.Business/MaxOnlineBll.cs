@@ -36,17 +36,17 @@ namespace DotBBS.Business
         /// </summary>
         public void CountMax()
         {
-            int _onlineCount = new OnlineBll().GetRecordCount("");
+            int onlineCount = new OnlineBll().GetRecordCount("");
             MaxOnline model = GetModel();
             if (model != null)
             {
                 int oldMaxCount = model.MaxNum;
-                if (oldMaxCount < _onlineCount)
+                if (oldMaxCount < onlineCount)
                 {
-                    MaxOnline _newModel = new MaxOnline();
-                    _newModel.MaxNum =_onlineCount;
-                    _newModel.AddTime = DateTime.Now;
-                    this.Update(_newModel);
+                    MaxOnline newModel = new MaxOnline();
+                    newModel.MaxNum =onlineCount;
+                    newModel.AddTime = DateTime.Now;
+                    this.Update(newModel);
                 }
             }
         }

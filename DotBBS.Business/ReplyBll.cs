@@ -85,44 +85,44 @@ namespace DotBBS.Business
         /// <summary>
         /// 获取帖子和回复总数
         /// </summary>
-        public int GetReplyCount(string p)
+        public int GetReplyCount(string period)
         {
             int sum = 0;
             string where = "";
             if (DotBBS.Common.DotConfig.GetAppSettingsValue("DBType").Trim() == "1")
             {
-                if (p == "today")
+                if (period == "today")
                 {
                     where = "and datediff('d',AddTime,'" + DateTime.Now + "')=0";
                 }
-                if (p == "yesterday")
+                if (period == "yesterday")
                 {
                     where = "and datediff('d',AddTime,'" + DateTime.Now + "')=1";
                 }
-                if (p == "week")
+                if (period == "week")
                 {
                     where = "and datediff('d',AddTime,'" + DateTime.Now + "')<=7";
                 }
-                if (p == "all")
+                if (period == "all")
                 {
                     where = "";
                 }
             }
             else if (DotBBS.Common.DotConfig.GetAppSettingsValue("DBType").Trim() == "2")
             {
-                if (p == "today")
+                if (period == "today")
                 {
                     where = "and datediff(d,AddTime,'" + DateTime.Now + "')=0";
                 }
-                if (p == "yesterday")
+                if (period == "yesterday")
                 {
                     where = "and datediff(d,AddTime,'" + DateTime.Now + "')=1";
                 }
-                if (p == "week")
+                if (period == "week")
                 {
                     where = "and datediff(d,AddTime,'" + DateTime.Now + "')<=7";
                 }
-                if (p == "all")
+                if (period == "all")
                 {
                     where = "";
                 }

@@ -339,7 +339,7 @@ namespace DotBBS.Business
 
                 if (m != null)
                 {
-                    returnData = "<a href=\"" + UrlTrans.DotTrans("topic", (m.ID).ToString(), "", "") + "\" target=\"_blank\">" + lastPostContent + "</a> <br/><span class=\"style11\"><a href=\"" + UrlTrans.DotTrans("user", lastPostUserID, "", "") + "\" style=\"color:#666666;\" target=\"_blank\">" + lastPostUserID + "</a></span> <span class=\"style12\">[" + (Convert.ToDateTime(m.LastReplyTime.ToString())).ToString("yyyy/MM/dd") + "]</span>";
+                    returnData = "<a href=\"" + UrlTrans.DotTrans("topic", m.ID.ToString(), "", "") + "\" target=\"_blank\">" + lastPostContent + "</a> <br/><span class=\"style11\"><a href=\"" + UrlTrans.DotTrans("user", lastPostUserID, "", "") + "\" style=\"color:#666666;\" target=\"_blank\">" + lastPostUserID + "</a></span> <span class=\"style12\">[" + m.LastReplyTime.ToString("yyyy/MM/dd") + "]</span>";
                 }
             }
 

@@ -152,44 +152,44 @@ namespace DotBBS.Business
         /// <summary>
         /// 获取帖子总数 
         /// </summary>
-        public int GetTopicCount(string p)
+        public int GetTopicCount(string period)
         {
             int sum = 0;
             string where = "";
             if (DotBBS.Common.DotConfig.GetAppSettingsValue("DBType").Trim() == "1")
             {
-                if (p == "today")
+                if (period == "today")
                 {
                     where = "and datediff('d',AddTime,'" + DateTime.Now + "')=0 and isDeleting=false";
                 }
-                if (p == "yesterday")
+                if (period == "yesterday")
                 {
                     where = "and datediff('d',AddTime,'" + DateTime.Now + "')=1 and isDeleting=false";
                 }
-                if (p == "week")
+                if (period == "week")
                 {
                     where = "and datediff('d',AddTime,'" + DateTime.Now + "')<=7 and isDeleting=false";
                 }
-                if (p == "all")
+                if (period == "all")
                 {
                     where = "";
                 }
             }
             else if (DotBBS.Common.DotConfig.GetAppSettingsValue("DBType").Trim() == "2")
             {
-                if (p == "today")
+                if (period == "today")
                 {
                     where = "and datediff(d,AddTime,'" + DateTime.Now + "')=0 and isDeleting=0";
                 }
-                if (p == "yesterday")
+                if (period == "yesterday")
                 {
                     where = "and datediff(d,AddTime,'" + DateTime.Now + "')=1 and isDeleting=0";
                 }
-                if (p == "week")
+                if (period == "week")
                 {
                     where = "and datediff(d,AddTime,'" + DateTime.Now + "')<=7 and isDeleting=0";
                 }
-                if (p == "all")
+                if (period == "all")
                 {
                     where = "";
                 }

@@ -20,11 +20,11 @@ namespace DotBBS.Business
                     string str = match[i].Value;
                     if (str.IndexOf("|") > -1)
                     {
-                        string[] tem = str.Split('|');
-                        if (tem.Length > 2)
+                        string[] parts = str.Split('|');
+                        if (parts.Length > 2)
                         {
 
-                            string strImg = "<img src=\"../DotBBS_Net/images/icons/" + HttpUtility.HtmlAttributeEncode(tem[1]) + "/" + HttpUtility.HtmlAttributeEncode(tem[2].Replace("/]", "")) + "\"/>";
+                            string strImg = "<img src=\"../DotBBS_Net/images/icons/" + HttpUtility.HtmlAttributeEncode(parts[1]) + "/" + HttpUtility.HtmlAttributeEncode(parts[2].Replace("/]", "")) + "\"/>";
 
                             input = input.Replace(str, strImg);
 

@@ -125,14 +125,9 @@ namespace DotBBS.Business
         /// <summary>
         /// 获取系统用户总数 
         /// </summary>
-        public int GetCount(string p)
+        public int GetCount(string period)
         {
             int sum=0;
-            string where = "";
-            if (p == "all")
-            {
-                where = "";
-            }
             object obj = Scalar("Count(UID)", "");
             if (obj != null)
             {
@@ -143,12 +138,12 @@ namespace DotBBS.Business
         /// <summary>
         /// 获得用户类型显示用户类别
         /// </summary>
-        public static string GetUserType(string p)
+        public static string GetUserType(string userType)
         {
           
             string result = "";
 
-            switch (p)
+            switch (userType)
             {
                 case "User":
                     result = "网站会员";

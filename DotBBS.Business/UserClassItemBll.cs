@@ -66,26 +66,26 @@ namespace DotBBS.Business
         /// </summary>
         public static string GetClassItemName(int Score)
         {
-            string UserTypeName="";
-            IList<UserClassItem> classItem = new UserClassItemBll().GetList("");
-            if (classItem != null && classItem.Count > 0)
+            string classItemName="";
+            IList<UserClassItem> classItems = new UserClassItemBll().GetList("");
+            if (classItems != null && classItems.Count > 0)
             {
-                foreach (UserClassItem ci in classItem)
+                foreach (UserClassItem ci in classItems)
                 {
-                    string _area=ci.uiArea;
-                    if (_area.IndexOf("-") > 0)
+                    string area=ci.uiArea;
+                    if (area.IndexOf("-") > 0)
                     {
-                        int start = Convert.ToInt32(_area.Split('-')[0]);
-                        int end = Convert.ToInt32(_area.Split('-')[1]);
+                        int start = Convert.ToInt32(area.Split('-')[0]);
+                        int end = Convert.ToInt32(area.Split('-')[1]);
                         if (start <= Score && end > Score)
                         {
-                            UserTypeName = ci.uiName;
+                            classItemName = ci.uiName;
                             break;
                          }
                     }                  
                 }
             }
-            return UserTypeName;
+            return classItemName;
 
         }
 	}

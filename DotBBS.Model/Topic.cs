@@ -24,7 +24,7 @@ namespace DotBBS.Model
 		private bool _isGuest;					/// 是否使用游客身份发帖
 		private bool _isHide;					/// 是否匿名
 		private bool _isHideAddon;				/// 是否隐藏自定义后续
-		private bool _isRelpyInMail;			/// 跟帖是否需要邮件通知(当群发此值为true且本帖被跟贴, 就会向发起人发一封通知邮件)
+		private bool _isReplyInMail;			/// 跟帖是否需要邮件通知(当群发此值为true且本帖被跟贴, 就会向发起人发一封通知邮件)
 		private bool _isScoreRank;				/// 是否用积分排行
 		private int _scoreRank;					/// 作者积分排行
 		private bool _isMoneyRank;				/// 是否用家底排行
@@ -121,8 +121,8 @@ namespace DotBBS.Model
 		}
 		public bool IsReplyInMail
 		{
-			set{ _isRelpyInMail=value;}
-			get{return _isRelpyInMail;}
+			set{ _isReplyInMail=value;}
+			get{return _isReplyInMail;}
 		}
 		public bool IsScoreRank
 		{
