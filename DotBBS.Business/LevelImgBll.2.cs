@@ -93,20 +93,20 @@ namespace DotBBS.Business
         {
             string Img = "";
            
-            IList<LevelImg> ULIs = new LevelImgBll().GetList("");
+            IList<LevelImg> list = new LevelImgBll().GetList("");
             
-            if (ULIs != null && ULIs.Count > 0)
+            if (list != null && list.Count > 0)
             {
-                foreach (LevelImg ULI in ULIs)
+                foreach (LevelImg img in list)
                 {
-                    string area = ULI.ScoreArea;
+                    string area = img.ScoreArea;
                     if (area.IndexOf("-") > 0)
                     {
                         int ScoreBegin = (Convert.ToInt32(area.Split('-')[0]));
                         int ScoreEnd = (Convert.ToInt32(area.Split('-')[1]));
                         if (ScoreBegin <= Score && ScoreEnd > Score)
                         {
-                            Img = ULI.Img;
+                            Img = img.Img;
                             break;
                         }
                     }

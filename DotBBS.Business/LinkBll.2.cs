@@ -94,7 +94,7 @@ namespace DotBBS.Business
         {
             if (!CacheUtil.IsExist("DotBBS_Link_20"))
             {
-                CacheUtil.Insert("DotBBS_Link_20", DotConvert.DataTableToList<Link>(dal.GetList(top,strWhere).Tables[0]), 24 * 3600);
+                CacheUtil.Insert("DotBBS_Link_20", DotConvert.DataTableToList<Link>(dal.GetList(top,strWhere).Tables[0]), DotConstType.EXPIRATION_DAY);
             }
 
             return CacheUtil.Read("DotBBS_Link_20") as IList<Link>;

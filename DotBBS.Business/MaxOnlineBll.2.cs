@@ -40,13 +40,12 @@ namespace DotBBS.Business
             MaxOnline m = GetModel();
             if (m != null)
             {
-                int maxNum = m.MaxNum;
-                if (maxNum < onlineCount)
+                if (m.MaxNum < onlineCount)
                 {
-                    MaxOnline m2 = new MaxOnline();
-                    m2.MaxNum = onlineCount;
-                    m2.AddTime = DateTime.Now;
-                    Update(m2);
+                    MaxOnline newModel = new MaxOnline();
+                    newModel.MaxNum = onlineCount;
+                    newModel.AddTime = DateTime.Now;
+                    Update(newModel);
                 }
             }
 

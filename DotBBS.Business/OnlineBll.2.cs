@@ -149,32 +149,32 @@ namespace DotBBS.Business
         /// </summary>
         public void CountOnline(string locateType, int BigClassID, int SmallClassID)
         {
-            string realTempIP = CommUtil.GetClientIP();
-            string tempUserID = "guest_" + realTempIP.Replace(".", ""); ;
+            string userIP = CommUtil.GetClientIP();
+            string userID = "guest_" + userIP.Replace(".", "");
 
             if (DotSession.Exists("DotBBS_User"))
             {
-                tempUserID = DotSession.Read("DotBBS_User");
+                userID = DotSession.Read("DotBBS_User");
             }
 
-            DateTime loginTime = DateTime.Now;
+            DateTime lastActiveTime = DateTime.Now;
 
             string locateUrl = HttpContext.Current.Request.Url.ToString();
 
-            string safeUserID = tempUserID == null ? null : tempUserID.Replace("'", "''");
+            string safeUserID = userID == null ? null : userID.Replace("'", "''");
             string safeLocateType = locateType == null ? null : locateType.Replace("'", "''");
             string safeLocateUrl = locateUrl.Replace("'", "''");
 
             if (this.Exists("and UserID='" + safeUserID + "'"))
             {
-                this.Update("LastActiveTime|'" + loginTime.ToString() + "'#LocateType|'" + safeLocateType + "'#BigClassID|" + BigClassID + "#SmallClassID|" + SmallClassID + "#LocateUrl|'" + safeLocateUrl + "'", "and UserID='" + safeUserID + "'");
+                this.Update("LastActiveTime|'" + lastActiveTime.ToString() + "'#LocateType|'" + safeLocateType + "'#BigClassID|" + BigClassID + "#SmallClassID|" + SmallClassID + "#LocateUrl|'" + safeLocateUrl + "'", "and UserID='" + safeUserID + "'");
             }
             else
             {
                 Online model = new Online();
-                model.UserID = tempUserID;
-                model.LastActiveTime = loginTime;
-                model.IP = realTempIP;
+                model.UserID = userID;
+                model.LastActiveTime = lastActiveTime;
+                model.IP = userIP;
                 model.LocateType = locateType;
                 model.BigClassID = BigClassID;
                 model.SmallClassID = SmallClassID;

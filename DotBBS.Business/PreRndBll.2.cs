@@ -50,16 +50,16 @@ namespace DotBBS.Business
         {
             if (GetModel().IsFirst)
             {
-                PreRnd PRANd = new PreRnd();
-                PRANd.IsFirst = false;
-                PRANd.CookiePre = CommUtil.GenRndString(6);
-                int intRnd = int.Parse(CommUtil.GenRndNum(1));
-                PRANd.SafeStart =intRnd;
-                Update(PRANd);
+                PreRnd m = new PreRnd();
+                m.IsFirst = false;
+                m.CookiePre = CommUtil.GenRndString(6);
+                int rndStart = int.Parse(CommUtil.GenRndNum(1));
+                m.SafeStart =rndStart;
+                Update(m);
 
                 //重置所有用户为默认密码
-                UserBll UB = new UserBll();
-                UB.Update("UserPass|'"+CommUtil.DotEnCrypt("000000",intRnd)+"'", "");
+                UserBll ubll = new UserBll();
+                ubll.Update("UserPass|'"+CommUtil.DotEnCrypt("000000",rndStart)+"'", "");
             }
         }
     }

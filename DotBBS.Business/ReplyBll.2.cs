@@ -127,29 +127,29 @@ namespace DotBBS.Business
         /// <summary>
         /// 获取回帖数信息
         /// </summary>
-        /// <param name="p"></param>
+        /// <param name="period"></param>
         /// <returns></returns>
-        public int GetReplyCount(string p)
+        public int GetReplyCount(string period)
         {
             int res = 0;
 
             string where = "";
             //SQL Server 的日期部分不加引号, Access 为 'd'
-            string d = DotConfig.GetAppSettingsValue("DBType").Trim() == "2" ? "d" : "'d'";
+            string datePart = DotConfig.GetAppSettingsValue("DBType").Trim() == "2" ? "d" : "'d'";
 
-            if (p == "today")
+            if (period == "today")
             {
-                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')=0";
+                where = "and datediff(" + datePart + ",AddTime,'" + DateTime.Now + "')=0";
             }
-            if (p == "yesterday")
+            if (period == "yesterday")
             {
-                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')=1";
+                where = "and datediff(" + datePart + ",AddTime,'" + DateTime.Now + "')=1";
             }
-            if (p == "week")
+            if (period == "week")
             {
-                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')<=7";
+                where = "and datediff(" + datePart + ",AddTime,'" + DateTime.Now + "')<=7";
             }
-            if (p == "all")
+            if (period == "all")
             {
                 where = "";
             }

@@ -182,9 +182,9 @@ namespace DotBBS.Business
                 else
                 {
                     //判断当前版块中有没有24小时内的新的回复过的主题
-                    TopicBll ts = new TopicBll();
+                    TopicBll tbll = new TopicBll();
                     bool isSql = DotConfig.GetAppSettingsValue("DBType").Trim() == "2";
-                    object scalar = ts.Scalar("ID", "and SmallClassID=" + smallClassID + " and datediff(" + (isSql ? "d" : "'d'") + ",LastReplyTime,'" + System.DateTime.Now + "')=0  and isDeleting=" + (isSql ? "0" : "false"));
+                    object scalar = tbll.Scalar("ID", "and SmallClassID=" + smallClassID + " and datediff(" + (isSql ? "d" : "'d'") + ",LastReplyTime,'" + System.DateTime.Now + "')=0  and isDeleting=" + (isSql ? "0" : "false"));
                     if (scalar != null)
                     {
                         strReturnState = "board_state_img_new";
@@ -228,9 +228,9 @@ namespace DotBBS.Business
                 return count;
             }
 
-            TopicBll bt = new TopicBll();
+            TopicBll tbll = new TopicBll();
 
-            object scalar = bt.Scalar("count(0)", "and SmallClassID=" + boardID);
+            object scalar = tbll.Scalar("count(0)", "and SmallClassID=" + boardID);
             if (scalar != null)
             {
                 count = int.Parse(scalar.ToString());
@@ -271,9 +271,9 @@ namespace DotBBS.Business
                 return count;
             }
 
-            ReplyBll br = new ReplyBll();
+            ReplyBll rbll = new ReplyBll();
 
-            object scalar = br.Scalar("count(0)", "and tid in (select ID from DotTopic where SmallClassID=" + boardID + ")");
+            object scalar = rbll.Scalar("count(0)", "and tid in (select ID from DotTopic where SmallClassID=" + boardID + ")");
             if (scalar != null)
             {
                 count = int.Parse(scalar.ToString());
@@ -293,7 +293,7 @@ namespace DotBBS.Business
 
             if (!CacheUtil.IsExist("DotBBS_BoardMaster_SC_" + smallClassID) || CacheUtil.Read("DotBBS_BoardMaster_SC_" + smallClassID) == null)
             {
-                CacheUtil.Insert("DotBBS_BoardMaster_SC_" + smallClassID, GetBoardMasterFromDB(smallClassID), 86400);
+                CacheUtil.Insert("DotBBS_BoardMaster_SC_" + smallClassID, GetBoardMasterFromDB(smallClassID), DotConstType.EXPIRATION_DAY);
             }
 
 
@@ -315,11 +315,11 @@ namespace DotBBS.Business
                 return bm;
             }
 
-            IList<User> l = new UserBll().GetList("UserID,NickName", "and (SmallClassIDs like '" + boardID + ",%' or SmallClassIDs like '%," + boardID + ",%') and userType<>'User'");
-            if (l != null && l.Count > 0)
+            IList<User> masters = new UserBll().GetList("UserID,NickName", "and (SmallClassIDs like '" + boardID + ",%' or SmallClassIDs like '%," + boardID + ",%') and userType<>'User'");
+            if (masters != null && masters.Count > 0)
             {
                 string userID;
-                foreach (User u in l)
+                foreach (User u in masters)
                 {
                     userID = u.UserID;
                     if (u.NickName.Trim() != "")
@@ -347,7 +347,7 @@ namespace DotBBS.Business
         {
             if (!CacheUtil.IsExist("DotBBS_BoardLastPost_SC_" + smallClassID) || CacheUtil.Read("DotBBS_BoardLastPost_SC_" + smallClassID) == null)
             {
-                CacheUtil.Insert("DotBBS_BoardLastPost_SC_" + smallClassID, GetBoardLastPostFromDB(smallClassID), 600);
+                CacheUtil.Insert("DotBBS_BoardLastPost_SC_" + smallClassID, GetBoardLastPostFromDB(smallClassID), DotConstType.EXPIRATION_TEENMIN);
             }
 
 
@@ -361,12 +361,12 @@ namespace DotBBS.Business
         //根据ID得到版块最后发表的帖子，置为缓存用
         private static string GetBoardLastPostFromDB(string smallClassID)
         {
-            string bm = "";
+            string lastPost = "";
 
             int boardID;
             if (!int.TryParse(smallClassID, out boardID))
             {
-                return bm;
+                return lastPost;
             }
 
             Topic topic = new TopicBll().GetModel("1", "and SmallClassID=" + boardID + " and isDeleting=" + (DotConfig.GetAppSettingsValue("DBType").Trim() == "2" ? "0" : "false") + " order by ID desc");
@@ -388,7 +388,7 @@ namespace DotBBS.Business
 
                 if (topic != null)
                 {
-                    bm = "<a href=\"ShowTopic.aspx?ID=" + topic.ID + "\" target=\"_blank\">" + title + "</a> <br/>&nbsp;&nbsp;<span class=\"style11\"><a href=\"UserInfo.aspx?UserID=" + userID + "\" style=\"color:#666666;\" target=\"_blank\">" + userID + "</a></span> <span class=\"style12\">[" + topic.LastReplyTime.Year.ToString() + "/" + topic.LastReplyTime.Month.ToString() + "/" + topic.LastReplyTime.Day.ToString() + "]</span>";
+                    lastPost = "<a href=\"ShowTopic.aspx?ID=" + topic.ID + "\" target=\"_blank\">" + title + "</a> <br/>&nbsp;&nbsp;<span class=\"style11\"><a href=\"UserInfo.aspx?UserID=" + userID + "\" style=\"color:#666666;\" target=\"_blank\">" + userID + "</a></span> <span class=\"style12\">[" + topic.LastReplyTime.Year.ToString() + "/" + topic.LastReplyTime.Month.ToString() + "/" + topic.LastReplyTime.Day.ToString() + "]</span>";
                 }
             }
 
@@ -396,7 +396,7 @@ namespace DotBBS.Business
 
 
 
-            return bm;
+            return lastPost;
         }
 
 		#endregion

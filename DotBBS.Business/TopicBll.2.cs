@@ -201,33 +201,33 @@ namespace DotBBS.Business
         /// <summary>
         /// 获取统计数据
         /// </summary>
-        /// <param name="p"></param>
+        /// <param name="period"></param>
         /// <returns></returns>
-        public int GetTopicCount(string p)
+        public int GetTopicCount(string period)
         {
             int res = 0;
             string where = "";
             //SQL Server 的日期部分不加引号, 位字段写 0; Access 为 'd' 与 false
             bool isSql = DotConfig.GetAppSettingsValue("DBType").Trim() == "2";
-            string d = isSql ? "d" : "'d'";
-            string no = isSql ? "0" : "false";
+            string datePart = isSql ? "d" : "'d'";
+            string falseValue = isSql ? "0" : "false";
 
-            if (p == "today")
+            if (period == "today")
             {
-                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')=0 and isDeleting=" + no;
+                where = "and datediff(" + datePart + ",AddTime,'" + DateTime.Now + "')=0 and isDeleting=" + falseValue;
             }
 
-            if (p == "yesterday")
+            if (period == "yesterday")
             {
-                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')=1 and isDeleting=" + no;
+                where = "and datediff(" + datePart + ",AddTime,'" + DateTime.Now + "')=1 and isDeleting=" + falseValue;
             }
 
-            if (p == "week")
+            if (period == "week")
             {
-                where = "and datediff(" + d + ",AddTime,'" + DateTime.Now + "')<=7 and isDeleting=" + no;
+                where = "and datediff(" + datePart + ",AddTime,'" + DateTime.Now + "')<=7 and isDeleting=" + falseValue;
             }
 
-            if (p == "all")
+            if (period == "all")
             {
                 where = "";
             }

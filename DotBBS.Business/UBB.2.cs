@@ -12,19 +12,19 @@ namespace DotBBS.Business
         public static string IconToImg(string input)
         {
             Regex reg = new Regex(@"\[[^\]]+\]");
-            MatchCollection m = reg.Matches(input);
+            MatchCollection match = reg.Matches(input);
 
-            if (m.Count > 0)
+            if (match.Count > 0)
             {
-                for (int i = 0; i < m.Count; i++)
+                for (int i = 0; i < match.Count; i++)
                 {
-                    string s = m[i].Value;
+                    string s = match[i].Value;
                     if (s.IndexOf("|") > -1)
                     {
-                        string[] str1 = s.Split('|');
-                        if (str1.Length > 2)
+                        string[] parts = s.Split('|');
+                        if (parts.Length > 2)
                         {
-                            string res = "<img src=\"/DotBBS_Net/images/icons/" + HttpUtility.HtmlAttributeEncode(str1[1]) + "/" + HttpUtility.HtmlAttributeEncode(str1[2].Replace("/]", "")) + "\"/>";//图标必须用base下的轻量bbs的路径
+                            string res = "<img src=\"/DotBBS_Net/images/icons/" + HttpUtility.HtmlAttributeEncode(parts[1]) + "/" + HttpUtility.HtmlAttributeEncode(parts[2].Replace("/]", "")) + "\"/>";//图标必须用base下的轻量bbs的路径
 
                             input = input.Replace(s, res);
                         }
@@ -41,13 +41,13 @@ namespace DotBBS.Business
         public static string NoIcon(string input)
         {
             Regex reg = new Regex(@"\[[^\]]+\]");
-            MatchCollection m = reg.Matches(input);
+            MatchCollection match = reg.Matches(input);
 
-            if (m.Count > 0)
+            if (match.Count > 0)
             {
-                for (int i = 0; i < m.Count; i++)
+                for (int i = 0; i < match.Count; i++)
                 {
-                    string s = m[i].Value;
+                    string s = match[i].Value;
                     input = input.Replace(s, "");
                 }
             }

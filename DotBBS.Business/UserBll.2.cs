@@ -173,7 +173,7 @@ namespace DotBBS.Business
         /// <summary>
         /// 获取用户数
         /// </summary>
-        public int GetCount(string p)
+        public int GetCount(string period)
         {
             int res = 0;
 
@@ -190,13 +190,13 @@ namespace DotBBS.Business
         /// <summary>
         /// 获取用户组说明
         /// </summary>
-        /// <param name="p"></param>
+        /// <param name="userType"></param>
         /// <returns></returns>
-        public static string GetUserType(string p)
+        public static string GetUserType(string userType)
         {
             string userGpTxt = "";
 
-            switch (p)
+            switch (userType)
             {
                 case "User": userGpTxt = "网站会员"; break;
                 case "Master": userGpTxt = "版块管理员"; break;

@@ -102,20 +102,20 @@ namespace DotBBS.Business
         {
             string ClassName = "";
            
-            IList<UserClassItem> ULIs = new UserClassItemBll().GetList("");
+            IList<UserClassItem> classItems = new UserClassItemBll().GetList("");
             
-            if (ULIs != null && ULIs.Count > 0)
+            if (classItems != null && classItems.Count > 0)
             {
-                foreach (UserClassItem ULI in ULIs)
+                foreach (UserClassItem ci in classItems)
                 {
-                    string area = ULI.uiArea;
+                    string area = ci.uiArea;
                     if (area.IndexOf("-") > 0)
                     {
                         int ScoreBegin = (Convert.ToInt32(area.Split('-')[0]));
                         int ScoreEnd = (Convert.ToInt32(area.Split('-')[1]));
                         if (ScoreBegin <= Score && ScoreEnd > Score)
                         {
-                            ClassName = ULI.uiName;
+                            ClassName = ci.uiName;
                             break;
                         }
                     }

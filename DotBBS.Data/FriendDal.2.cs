@@ -60,30 +60,30 @@ namespace DotBBS.Data
 		}
 		public void Update(string fieldValues, string where)
 		{
-			string parameter = "";
+			string set = "";
 			if (fieldValues != "")
 			{
 				if (fieldValues.Substring(fieldValues.Length - 1) != "#")
 				{
 					fieldValues = fieldValues + "#";
 				}
-				string[] parameters = fieldValues.Split('#');
+				string[] arrFieldValue = fieldValues.Split('#');
 
-				for (int i = 0; i < parameters.Length; i++)
+				for (int i = 0; i < arrFieldValue.Length; i++)
 				{
-					if (parameters[i] != "")
+					if (arrFieldValue[i] != "")
 					{
-						parameter = parameter + parameters[i].Split('|')[0] + "=" + parameters[i].Split('|')[1] + ",";
+						set = set + arrFieldValue[i].Split('|')[0] + "=" + arrFieldValue[i].Split('|')[1] + ",";
 					}
 				}
 			}
-			if (parameter != "")
+			if (set != "")
 			{
-				parameter = parameter.Substring(0, parameter.Length - 1);
+				set = set.Substring(0, set.Length - 1);
 			}
 			System.Text.StringBuilder strSql=new System.Text.StringBuilder();
 			strSql.Append("update [DotFriend] set ");
-			strSql.Append(parameter);
+			strSql.Append(set);
 			strSql.Append(" where 1>0 "+where);
 			db.ExecuteNonQuery(strSql.ToString());
 		}

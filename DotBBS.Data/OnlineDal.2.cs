@@ -74,14 +74,14 @@ namespace DotBBS.Data
                 {
                     fieldValues = fieldValues + "#";
                 }
-                string[] ss = fieldValues.Split('#');
-                for (int j = 0; j < ss.Length; j++)
+                string[] arrFieldValue = fieldValues.Split('#');
+                for (int j = 0; j < arrFieldValue.Length; j++)
                 {
-                    if (ss[j] != "" && ss[j].IndexOf("|") > -1)
+                    if (arrFieldValue[j] != "" && arrFieldValue[j].IndexOf("|") > -1)
                     {
-                        if (ss[j].Split('|').Length == 2)
+                        if (arrFieldValue[j].Split('|').Length == 2)
                         {
-                            sSet = sSet + ss[j].Split('|')[0] + "=" + ss[j].Split('|')[1] + ",";
+                            sSet = sSet + arrFieldValue[j].Split('|')[0] + "=" + arrFieldValue[j].Split('|')[1] + ",";
                         }
                     }
                 }

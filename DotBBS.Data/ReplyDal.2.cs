@@ -79,12 +79,12 @@ namespace DotBBS.Data
                 {
                     fieldValues = fieldValues + "#";
                 }
-                string[] ss = fieldValues.Split('#');
-                for (int j = 0; j < ss.Length; j++)
+                string[] arrFieldValue = fieldValues.Split('#');
+                for (int j = 0; j < arrFieldValue.Length; j++)
                 {
-                    if (ss[j] != "")
+                    if (arrFieldValue[j] != "")
                     {
-                        sSet = sSet + ss[j].Split('|')[0] + "=" + ss[j].Split('|')[1] + ",";
+                        sSet = sSet + arrFieldValue[j].Split('|')[0] + "=" + arrFieldValue[j].Split('|')[1] + ",";
                     }
                 }
             }

@@ -110,30 +110,30 @@ namespace DotBBS.Data
 		/// </summary>
 		public void Update(string fieldValues,string where)
 		{
-			string tmpStr = "";
+			string set = "";
 			if(fieldValues!="")
 			{
 				if (fieldValues.Substring(fieldValues.Length-1) != "#")
 				{
 					fieldValues += "#";
 				}
-				string[] FieldArr = fieldValues.Split('#');
-				for(int i=0;i<FieldArr.Length;i++)
+				string[] arrFieldValue = fieldValues.Split('#');
+				for(int i=0;i<arrFieldValue.Length;i++)
 				{
-					if(FieldArr[i]!="")
+					if(arrFieldValue[i]!="")
 					{
-						tmpStr += FieldArr[i].Split('|')[0]+"="+FieldArr[i].Split('|')[1]+",";
+						set += arrFieldValue[i].Split('|')[0]+"="+arrFieldValue[i].Split('|')[1]+",";
 					}
 				}
 			}
 
-			if(tmpStr!="")
+			if(set!="")
 			{
-				tmpStr = tmpStr.Substring(0,tmpStr.Length-1);
+				set = set.Substring(0,set.Length-1);
 			}
 			StringBuilder strSql=new StringBuilder();
 			strSql.Append("update [DotTopic] set ");
-			strSql.Append(tmpStr);
+			strSql.Append(set);
 			strSql.Append(" where 1>0 "+where);
 			db.ExecuteNonQuery(strSql.ToString());
 		}
@@ -370,9 +370,7 @@ namespace DotBBS.Data
 		/// </summary>
 		public object Scalar(string field,string where)
 		{
-			string tmpWhere = "";
-			tmpWhere = "select "+field+" from [DotTopic] where 1>0 " + where;
-			return db.ExecuteScalar(tmpWhere);
+			return db.ExecuteScalar("select "+field+" from [DotTopic] where 1>0 " + where);
 		}
 
         /// <summary>

@@ -15,27 +15,27 @@ namespace DotBBS.Data.Factory
         {
             if (!CacheUtil.IsExist("DotBBS_dbInstance"))
             {
-                string path = "DotBBS.Data";
-                string classPath = "";
-                string DbType = DotConfig.GetAppSettingsValue("DBType");
-                switch (DbType.Trim())
+                string dllName = "DotBBS.Data";
+                string className = "";
+                string dbType = DotConfig.GetAppSettingsValue("DBType");
+                switch (dbType.Trim())
                     {
                         case "1":
-                            classPath = "Factory.AccHelp";
+                            className = "Factory.AccHelp";
                             break;
                         case "2":
-                            classPath = "Factory.SqlHelp";
+                            className = "Factory.SqlHelp";
                             break;
                         case "3":
-                            classPath = "Factory.OracleHelp";
+                            className = "Factory.OracleHelp";
                             break;
                         default:
-                             classPath = "Factory.AccHelp";
+                             className = "Factory.AccHelp";
                             break;
                     }
-                string fullClass = path + "." + classPath;
+                string fullClass = dllName + "." + className;
 
-                object result = Assembly.Load(path).CreateInstance(fullClass);
+                object result = Assembly.Load(dllName).CreateInstance(fullClass);
 
                 CacheUtil.Insert("DotBBS_dbInstance", result, 864000d);
             }
