@@ -19,8 +19,8 @@ namespace DotBBS.API
         /// <returns>是否成功</returns>
         public static bool Register(string UserID, string UserPass, string EMail)
         {
-            ConfigBll Bll = new ConfigBll();
-            Config cnfEntity = Bll.GetModel();
+            ConfigBll configBll = new ConfigBll();
+            Config cnfEntity = configBll.GetModel();
             User newEntity = new User();
             newEntity.UserID = UserID;
             newEntity.UserPass = CommUtil.DotEnCrypt(UserPass, PreRndBll.GetModel().SafeStart);
@@ -69,8 +69,8 @@ namespace DotBBS.API
         public static bool Login(string UserID, string UserPass)
         {
             bool Exist;
-            ConfigBll Bll = new ConfigBll();
-            Config cnfEntity = Bll.GetModel();
+            ConfigBll configBll = new ConfigBll();
+            Config cnfEntity = configBll.GetModel();
             UserBll userBll = new UserBll();
             if (userBll.Exists("and UserID='" + SqlEscape(UserID) + "' and UserPass='" + SqlEscape(CommUtil.DotEnCrypt(UserPass, PreRndBll.GetModel().SafeStart)) + "'"))
             {

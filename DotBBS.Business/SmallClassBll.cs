@@ -327,10 +327,10 @@ namespace DotBBS.Business
                 string lastPostContent = HttpUtility.HtmlEncode(m.Title);
                 if (m.LastReplyContent != "no")
                 {
-                    string ChkstrContent = CommUtil.GetSpeStr(CommUtil.NoHTML(UBB.NoIcon(UBB.CharDecode(m.LastReplyContent))), 12, true);
-                    if (ChkstrContent.Trim() != "")
+                    string lastReplyContent = CommUtil.GetSpeStr(CommUtil.NoHTML(UBB.NoIcon(UBB.CharDecode(m.LastReplyContent))), 12, true);
+                    if (lastReplyContent.Trim() != "")
                     {
-                        lastPostContent = ChkstrContent;
+                        lastPostContent = lastReplyContent;
                     }
               
 
