@@ -71,6 +71,15 @@ namespace DotBBS.Data.Factory
             return "provider=Microsoft.jet.OLEDB.4.0;data Source=" + CommUtil.GetAppPath(1) + DotConfig.GetConnString("AccConnString");
         }
 
+        // binds values to the parameters @p0, @p1 ... of the command (null as empty text)
+        private static void AddValues(OleDbCommand cmd, object[] values)
+        {
+            for (int i = 0; i < values.Length; i++)
+            {
+                cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
+            }
+        }
+
         public object ExecuteScalar(string commandText, params object[] values)
         {
             try
@@ -79,10 +88,7 @@ namespace DotBBS.Data.Factory
                 {
                     conn.Open();
                     OleDbCommand cmd = new OleDbCommand(commandText, conn);
-                    for (int i = 0; i < values.Length; i++)
-                    {
-                        cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
-                    }
+                    AddValues(cmd, values);
                     return cmd.ExecuteScalar();
                 }
             }
@@ -105,10 +111,7 @@ namespace DotBBS.Data.Factory
                 {
                     conn.Open();
                     OleDbCommand cmd = new OleDbCommand(commandText, conn);
-                    for (int i = 0; i < values.Length; i++)
-                    {
-                        cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
-                    }
+                    AddValues(cmd, values);
                     return cmd.ExecuteNonQuery();
                 }
             }

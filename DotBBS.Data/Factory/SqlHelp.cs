@@ -78,6 +78,15 @@ namespace DotBBS.Data.Factory
             return DotConfig.GetConnString("SqlConnString");
         }
 
+        // binds values to the parameters @p0, @p1 ... of the command (null as empty text)
+        private static void AddValues(SqlCommand cmd, object[] values)
+        {
+            for (int i = 0; i < values.Length; i++)
+            {
+                cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
+            }
+        }
+
         /// <summary>
         /// 执行查询并返回首行首列
         /// </summary>
@@ -91,10 +100,7 @@ namespace DotBBS.Data.Factory
                 {
                     sqlConn.Open();
                     SqlCommand cmd = new SqlCommand(commandText, sqlConn);
-                    for (int i = 0; i < values.Length; i++)
-                    {
-                        cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
-                    }
+                    AddValues(cmd, values);
                     return cmd.ExecuteScalar();
                 }
             }
@@ -119,10 +125,7 @@ namespace DotBBS.Data.Factory
                 {
                     sqlConn.Open();
                     SqlCommand cmd = new SqlCommand(commandText, sqlConn);
-                    for (int i = 0; i < values.Length; i++)
-                    {
-                        cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
-                    }
+                    AddValues(cmd, values);
                     return cmd.ExecuteNonQuery();
                 }
             }
